@@ -1,0 +1,7 @@
+namespace Minotec.BenchmarkUtility
+{
+	public interface IBenchmarkRunEventTranslator
+	{
+		string Translate(BenchmarkRunEventArgs args);
+	}
+}
