@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Minotec.BenchmarkUtility;
 
@@ -73,6 +74,31 @@ namespace BenchmarkClient
         public string CurrentLogPath
         {
             get { return directoryPath; }
+        }
+
+        /// <summary>
+        /// The log folders made so far are listed, oldest first, in the history file beside them.
+        /// The new folder joins the list, and the oldest folders are deleted until no more than
+        /// logCountToKeep are left.
+        /// </summary>
+        private void DeleteLogsIfTooMany(string newDirectoryPath, int logCountToKeep)
+        {
+            string historyPath = Path.Combine(basePath, m_LogHistoryFile);
+            List<string> history = File.Exists(historyPath) ? new List<string>(File.ReadAllLines(historyPath)) : new List<string>();
+            history.Remove(newDirectoryPath);
+            history.Add(newDirectoryPath);
+            while (history.Count > logCountToKeep)
+            {
+                try
+                {
+                    if (Directory.Exists(history[0])) Directory.Delete(history[0], true);
+                }
+                catch (IOException)
+                {
+                }
+                history.RemoveAt(0);
+            }
+            File.WriteAllLines(historyPath, history.ToArray());
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Xml.Linq;
 using Minotec.BenchmarkUtility;
 
@@ -149,6 +150,76 @@ namespace BenchmarkClient
         public void Log(long time, string message)
         {
             Log(null, null, time, message);
+        }
+
+        ///////////////////////////////////////////////////////////////////
+        // Implementation
+
+        // The results are one workload element in the layout ResultExporter reads: result
+        // elements, then secondaryResults and log containers, each made on first use.
+        private XElement root()
+        {
+            if (results == null)
+            {
+                results = new XElement("workload");
+            }
+            return results;
+        }
+        private XElement container(string name)
+        {
+            XElement element = root().Element(name);
+            if (element == null)
+            {
+                element = new XElement(name);
+                root().Add(element);
+            }
+            return element;
+        }
+        private static XElement makeValue(string elementName, string quantity, string unit, string val)
+        {
+            XElement element = new XElement(elementName, val);
+            if (quantity != null) element.Add(new XAttribute("resultName", quantity));
+            if (unit != null) element.Add(new XAttribute("unit", unit));
+            return element;
+        }
+        private XElement makeQuantity(string shortName, string description)
+        {
+            return new XElement("quantity", new XAttribute("shortName", shortName), new XAttribute("description", description));
+        }
+        private void addQuantity(XElement quantity)
+        {
+            container("quantities").Add(quantity);
+        }
+        private XElement makeResultValue(string quantity, string unit, string val)
+        {
+            return makeValue("result", quantity, unit, val);
+        }
+        private XElement makeResultValue(long time, string quantity, string unit, string val)
+        {
+            XElement logLine = makeValue("logLine", quantity, unit, val);
+            logLine.Add(new XAttribute("time", time));
+            return logLine;
+        }
+        /// <summary>
+        /// A log line's sequence number is its place in the log, counted from 1.
+        /// </summary>
+        private void addResultValue(XElement logLine)
+        {
+            XElement log = container("log");
+            logLine.Add(new XAttribute("sequenceNumber", log.Elements("logLine").Count() + 1));
+            log.Add(logLine);
+        }
+        private void addPrimaryResult(XElement result)
+        {
+            root().Add(result);
+        }
+        private XElement addSecondaryResult(string quantity, string unit, string val)
+        {
+            return makeValue("secondaryResult", quantity, unit, val);
+        }
+        private void addSecondaryResultValue(XElement secondaryResult)
+        {
+            container("secondaryResults").Add(secondaryResult);
         }
     }
 }

@@ -1490,5 +1490,305 @@ namespace BenchmarkClient {
         internal static string DecodeAt32862Len20() {
             return Encoding.GetString(Blob, 32862, 20);
         }
-    }
+            internal static string DefaultSettingsMarker() {
+            return Encoding.GetString(Blob, 34848, 4);
+        }
+        internal static string DefaultSettingsMatchText() {
+            return Encoding.GetString(Blob, 34852, 4);
+        }
+        internal static string DefaultSettingsMismatchText() {
+            return Encoding.GetString(Blob, 34856, 4);
+        }
+        internal static string ReadSegment001() {
+            return Encoding.GetString(Blob, 34860, 4);
+        }
+        internal static string ReadSegment002() {
+            return Encoding.GetString(Blob, 34864, 4);
+        }
+        internal static string ReadSegment003() {
+            return Encoding.GetString(Blob, 34868, 4);
+        }
+        internal static string ReadSegment004() {
+            return Encoding.GetString(Blob, 34872, 4);
+        }
+        internal static string ReadSegment005() {
+            return Encoding.GetString(Blob, 34876, 4);
+        }
+        internal static string ReadSegment006() {
+            return Encoding.GetString(Blob, 34880, 4);
+        }
+        internal static string ReadSegment007() {
+            return Encoding.GetString(Blob, 34884, 4);
+        }
+        internal static string ReadSegment008() {
+            return Encoding.GetString(Blob, 34888, 4);
+        }
+        internal static string ReadSegment009() {
+            return Encoding.GetString(Blob, 34892, 4);
+        }
+        internal static string ReadSegment010() {
+            return Encoding.GetString(Blob, 34896, 4);
+        }
+        internal static string ReadSegment011() {
+            return Encoding.GetString(Blob, 34900, 4);
+        }
+        internal static string ReadSegment012() {
+            return Encoding.GetString(Blob, 34904, 4);
+        }
+        internal static string ReadSegment013() {
+            return Encoding.GetString(Blob, 34908, 4);
+        }
+        internal static string ReadSegment014() {
+            return Encoding.GetString(Blob, 34912, 4);
+        }
+        internal static string ReadSegment015() {
+            return Encoding.GetString(Blob, 34916, 4);
+        }
+        internal static string ReadSegment016() {
+            return Encoding.GetString(Blob, 34920, 4);
+        }
+        internal static string ReadSegment017() {
+            return Encoding.GetString(Blob, 34924, 4);
+        }
+        internal static string ReadSegment018() {
+            return Encoding.GetString(Blob, 34928, 4);
+        }
+        internal static string ReadSegment019() {
+            return Encoding.GetString(Blob, 34932, 4);
+        }
+        internal static string ReadSegment021() {
+            return Encoding.GetString(Blob, 34936, 4);
+        }
+        internal static string ReadSegment022() {
+            return Encoding.GetString(Blob, 34940, 4);
+        }
+        internal static string ReadSegment023() {
+            return Encoding.GetString(Blob, 34944, 4);
+        }
+        internal static string ReadSegment024() {
+            return Encoding.GetString(Blob, 34948, 4);
+        }
+        internal static string ReadSegment025() {
+            return Encoding.GetString(Blob, 34952, 4);
+        }
+        internal static string ReadSegment026() {
+            return Encoding.GetString(Blob, 34956, 4);
+        }
+        internal static string ReadSegment027() {
+            return Encoding.GetString(Blob, 34960, 4);
+        }
+        internal static string ReadSegment028() {
+            return Encoding.GetString(Blob, 34964, 4);
+        }
+        internal static string ReadSegment029() {
+            return Encoding.GetString(Blob, 34968, 4);
+        }
+        internal static string ReadSegment030() {
+            return Encoding.GetString(Blob, 34972, 4);
+        }
+        internal static string ReadSegment031() {
+            return Encoding.GetString(Blob, 34976, 4);
+        }
+        internal static string ReadSegment032() {
+            return Encoding.GetString(Blob, 34980, 4);
+        }
+        internal static string ReadSegment033() {
+            return Encoding.GetString(Blob, 34984, 4);
+        }
+        internal static string ReadSegment034() {
+            return Encoding.GetString(Blob, 34988, 4);
+        }
+        internal static string ReadSegment035() {
+            return Encoding.GetString(Blob, 34992, 4);
+        }
+        internal static string ReadSegment036() {
+            return Encoding.GetString(Blob, 34996, 4);
+        }
+        internal static string ReadSegment037() {
+            return Encoding.GetString(Blob, 35000, 4);
+        }
+        internal static string ReadSegment038() {
+            return Encoding.GetString(Blob, 35004, 4);
+        }
+        internal static string ReadSegment039() {
+            return Encoding.GetString(Blob, 35008, 4);
+        }
+        internal static string ReadSegment047() {
+            return Encoding.GetString(Blob, 35012, 4);
+        }
+        internal static string ReadSegment048() {
+            return Encoding.GetString(Blob, 35016, 4);
+        }
+        internal static string ReadSegment049() {
+            return Encoding.GetString(Blob, 35020, 4);
+        }
+        internal static string ReadSegment050() {
+            return Encoding.GetString(Blob, 35024, 4);
+        }
+        internal static string ReadSegment052() {
+            return Encoding.GetString(Blob, 35028, 4);
+        }
+        internal static string ReadSegment053() {
+            return Encoding.GetString(Blob, 35032, 4);
+        }
+        internal static string ReadSegment054() {
+            return Encoding.GetString(Blob, 35036, 4);
+        }
+        internal static string ReadSegment055() {
+            return Encoding.GetString(Blob, 35040, 4);
+        }
+        internal static string ReadSegment056() {
+            return Encoding.GetString(Blob, 35044, 4);
+        }
+        internal static string ReadSegment057() {
+            return Encoding.GetString(Blob, 35048, 4);
+        }
+        internal static string ReadSegment058() {
+            return Encoding.GetString(Blob, 35052, 4);
+        }
+        internal static string ReadSegment059() {
+            return Encoding.GetString(Blob, 35056, 4);
+        }
+        internal static string ReadSegment060() {
+            return Encoding.GetString(Blob, 35060, 4);
+        }
+        internal static string ReadSegment061() {
+            return Encoding.GetString(Blob, 35064, 4);
+        }
+        internal static string ReadSegment062() {
+            return Encoding.GetString(Blob, 35068, 4);
+        }
+        internal static string ReadSegment063() {
+            return Encoding.GetString(Blob, 35072, 4);
+        }
+        internal static string ReadSegment064() {
+            return Encoding.GetString(Blob, 35076, 4);
+        }
+        internal static string ReadSegment065() {
+            return Encoding.GetString(Blob, 35080, 4);
+        }
+        internal static string ReadSegment066() {
+            return Encoding.GetString(Blob, 35084, 4);
+        }
+        internal static string ReadSegment067() {
+            return Encoding.GetString(Blob, 35088, 4);
+        }
+        internal static string ReadSegment068() {
+            return Encoding.GetString(Blob, 35092, 4);
+        }
+        internal static string ReadSegment069() {
+            return Encoding.GetString(Blob, 35096, 4);
+        }
+        internal static string ReadSegment070() {
+            return Encoding.GetString(Blob, 35100, 4);
+        }
+        internal static string ReadSegment084() {
+            return Encoding.GetString(Blob, 35104, 4);
+        }
+        internal static string ReadSegment112() {
+            return Encoding.GetString(Blob, 35108, 4);
+        }
+        internal static string ReadSegment140() {
+            return Encoding.GetString(Blob, 35112, 4);
+        }
+        internal static string ReadSegment143() {
+            return Encoding.GetString(Blob, 35116, 4);
+        }
+        internal static string ReadSegment145() {
+            return Encoding.GetString(Blob, 35120, 4);
+        }
+        internal static string ReadSegment148() {
+            return Encoding.GetString(Blob, 35124, 4);
+        }
+        internal static string ReadSegment151() {
+            return Encoding.GetString(Blob, 35128, 4);
+        }
+        internal static string ReadSegment153() {
+            return Encoding.GetString(Blob, 35132, 4);
+        }
+        internal static string ReadSegment155() {
+            return Encoding.GetString(Blob, 35136, 4);
+        }
+        internal static string ReadSegment157() {
+            return Encoding.GetString(Blob, 35140, 4);
+        }
+        internal static string ReadSegment159() {
+            return Encoding.GetString(Blob, 35144, 4);
+        }
+        internal static string ReadSegment160() {
+            return Encoding.GetString(Blob, 35148, 4);
+        }
+        internal static string ReadSegment162() {
+            return Encoding.GetString(Blob, 35152, 4);
+        }
+        internal static string ReadSegment163() {
+            return Encoding.GetString(Blob, 35156, 4);
+        }
+        internal static string ReadSegment166() {
+            return Encoding.GetString(Blob, 35160, 4);
+        }
+        internal static string ReadSegment190() {
+            return Encoding.GetString(Blob, 35164, 4);
+        }
+        internal static string ReadSegment191() {
+            return Encoding.GetString(Blob, 35168, 4);
+        }
+        internal static string ReadSegment193() {
+            return Encoding.GetString(Blob, 35172, 4);
+        }
+        internal static string ReadSegment194() {
+            return Encoding.GetString(Blob, 35176, 4);
+        }
+        internal static string ReadSegment197() {
+            return Encoding.GetString(Blob, 35180, 4);
+        }
+        internal static string ReadSegment198() {
+            return Encoding.GetString(Blob, 35184, 4);
+        }
+        internal static string ReadSegment200() {
+            return Encoding.GetString(Blob, 35188, 4);
+        }
+        internal static string ReadSegment201() {
+            return Encoding.GetString(Blob, 35192, 4);
+        }
+        internal static string ReadSegment202() {
+            return Encoding.GetString(Blob, 35196, 4);
+        }
+        internal static string ReadSegment203() {
+            return Encoding.GetString(Blob, 35200, 4);
+        }
+        internal static string ReadSegment204() {
+            return Encoding.GetString(Blob, 35204, 4);
+        }
+        internal static string StatusNameOk() {
+            return Encoding.GetString(Blob, 35208, 4);
+        }
+        internal static string Ύ() {
+            return Encoding.GetString(Blob, 35212, 4);
+        }
+        internal static string ε() {
+            return Encoding.GetString(Blob, 35216, 4);
+        }
+        internal static string Ц() {
+            return Encoding.GetString(Blob, 35220, 4);
+        }
+        internal static string Ч() {
+            return Encoding.GetString(Blob, 35224, 4);
+        }
+        internal static string Ш() {
+            return Encoding.GetString(Blob, 35228, 4);
+        }
+        internal static string Э() {
+            return Encoding.GetString(Blob, 35232, 4);
+        }
+        internal static string п() {
+            return Encoding.GetString(Blob, 35236, 4);
+        }
+        internal static string ы() {
+            return Encoding.GetString(Blob, 35240, 4);
+        }
+        internal static string і() {
+            return Encoding.GetString(Blob, 35244, 4);
+        }
+}
 }

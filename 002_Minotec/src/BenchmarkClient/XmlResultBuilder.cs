@@ -180,6 +180,49 @@ namespace BenchmarkClient
         }
 
         /// <summary>
+        /// Creates a result element holding its name and status.
+        /// </summary>
+        private XElement CreateResult(string name, string status)
+        {
+            XElement result = new XElement(StringTable.ReadSegment061());
+            result.Add(new XElement(StringTable.DecodeAt10690Len8(), name));
+            result.Add(new XElement(StringTable.DecodeAt34356Len12(), status));
+            return result;
+        }
+
+        /// <summary>
+        /// Adds a sets element to the result, with one named set element for each set name.
+        /// </summary>
+        private void AddSetsElementString(XElement result, IEnumerable<string> sets)
+        {
+            XElement setsElement = new XElement(StringTable.DecodeAt16448Len8());
+            foreach (string set in sets)
+            {
+                XElement setElement = new XElement(StringTable.ReadSegment062());
+                setElement.Add(new XElement(StringTable.DecodeAt10690Len8(), set));
+                setsElement.Add(setElement);
+            }
+            result.Add(setsElement);
+        }
+
+        /// <summary>
+        /// Appends the result to the results section, making the root and the section when they
+        /// are missing.
+        /// </summary>
+        private void AddResult(XElement result)
+        {
+            if (root == null)
+            {
+                root = new XElement(StringTable.ε());
+            }
+            if (root.Element(StringTable.ReadSegment028()) == null)
+            {
+                root.Add(new XElement(StringTable.ReadSegment028()));
+            }
+            root.Element(StringTable.ReadSegment028()).Add(result);
+        }
+
+        /// <summary>
         /// Add a result set to a sets element assuming it's in XmlResultBuilder XML form.
         /// </summary>
         /// <param name="sets">Sets element to which this resultset should be added.</param>

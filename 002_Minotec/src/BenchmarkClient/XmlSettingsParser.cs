@@ -77,6 +77,14 @@ namespace BenchmarkClient
                 return normalized.ToString();
             }
         }
+        /// <summary>
+        /// Leading and trailing white space go, and each inner run of white space becomes one
+        /// space, so layout differences do not change the normalized text.
+        /// </summary>
+        private static string normalizeValue(string value)
+        {
+            return string.Join(" ", value.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+        }
         public void SetXml(string xml)
         {
             settingsElement = XElement.Parse(xml);

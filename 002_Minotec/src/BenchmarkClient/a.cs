@@ -115,6 +115,55 @@ namespace BenchmarkClient
             ReadBytes(buffer, (int)size);
             return buffer;
         }
+
+        /// <summary>
+        /// Every byte of the archive, the header and the table included, is stored xored with
+        /// m_Xor. Reads exactly count bytes into the start of buffer and throws at the end of the
+        /// file.
+        /// </summary>
+        private void ReadBytes(byte[] buffer, int count)
+        {
+            int done = 0;
+            while (done < count)
+            {
+                int read = m_ArchiveFile.Read(buffer, done, count - done);
+                if (read <= 0) throw new EndOfStreamException();
+                done += read;
+            }
+            for (int i = 0; i < count; i++)
+            {
+                buffer[i] ^= m_Xor;
+            }
+        }
+
+        /// <summary>
+        /// Little-endian.
+        /// </summary>
+        private uint ReadUInt32()
+        {
+            byte[] buffer = new byte[4];
+            ReadBytes(buffer, 4);
+            return BitConverter.ToUInt32(buffer, 0);
+        }
+
+        private uint ReadFileCount()
+        {
+            return ReadUInt32();
+        }
+
+        /// <summary>
+        /// UTF-8 bytes up to a zero byte, which is read and dropped.
+        /// </summary>
+        private string ReadNullTerminatedString()
+        {
+            List<byte> bytes = new List<byte>();
+            byte[] buffer = new byte[1];
+            for (ReadBytes(buffer, 1); buffer[0] != 0; ReadBytes(buffer, 1))
+            {
+                bytes.Add(buffer[0]);
+            }
+            return System.Text.Encoding.UTF8.GetString(bytes.ToArray());
+        }
     }
 
     /// <summary>

@@ -1,0 +1,11 @@
+using System;
+
+namespace Minotec.BenchmarkUtility
+{
+    public class SystemInfoException : Exception
+    {
+        public SystemInfoException(string message) : base(message)
+        {
+        }
+    }
+}
