@@ -181,5 +181,34 @@ namespace BenchmarkClient
                 return time;
             return null;
         }
+
+        /// <summary>
+        /// The value elements of every info with this name, in document order; null when there is
+        /// no info container yet.
+        /// </summary>
+        private IEnumerable<XElement> GetInfos(string name)
+        {
+            XElement applicationInfoXml = m_InfoXml.Element(StringTable.ReadSegment203());
+            if (applicationInfoXml == null)
+            {
+                return null;
+            }
+            return applicationInfoXml.Elements(StringTable.ReadSegment204())
+                .Where(info => info.Element(StringTable.DecodeAt10690Len8()).Value == name)
+                .Select(info => info.Element(StringTable.DecodeAt22696Len10()));
+        }
+
+        /// <summary>
+        /// Orders the infos by name. The sort is stable, so infos of the same name keep their
+        /// order and the first one added is still the one the Get methods return.
+        /// </summary>
+        private void SortInfos()
+        {
+            XElement applicationInfoXml = m_InfoXml.Element(StringTable.ReadSegment203());
+            List<XElement> infos = applicationInfoXml.Elements(StringTable.ReadSegment204())
+                .OrderBy(info => info.Element(StringTable.DecodeAt10690Len8()).Value, StringComparer.Ordinal).ToList();
+            applicationInfoXml.RemoveNodes();
+            applicationInfoXml.Add(infos);
+        }
     }
 }

@@ -295,6 +295,38 @@ namespace BenchmarkClient
 
             return root;
         }
+
+        /// <summary>
+        /// Makes a valid element name of any text: each character that may not stand in a name
+        /// becomes '_', and a name that is empty or does not start with a letter or '_' gets a
+        /// leading '_'. For example "3D Mark.1" gives "_3D_Mark_1".
+        /// </summary>
+        private static string FormatIdentifier(string text)
+        {
+            System.Text.StringBuilder identifier = new System.Text.StringBuilder();
+            foreach (char c in text)
+            {
+                identifier.Append(char.IsLetterOrDigit(c) || c == '_' ? c : '_');
+            }
+            if (identifier.Length == 0 || !(char.IsLetter(identifier[0]) || identifier[0] == '_'))
+            {
+                identifier.Insert(0, '_');
+            }
+            return identifier.ToString();
+        }
+
+        /// <summary>
+        /// Adds what tells this machine apart: its install id and its storage info.
+        /// </summary>
+        private static void AddMachineSpecificInfoToResultXml(XElement singleResult, IApplicationInfoBuilder appInfoBuilder)
+        {
+            singleResult.Add(new XElement(ApplicationInfoName.InstallId, appInfoBuilder.GetInfo(ApplicationInfoName.InstallId)));
+            XElement storage = appInfoBuilder.GetInfoXml(ApplicationInfoName.SystemStorage);
+            if (storage != null)
+            {
+                singleResult.Add(new XElement(ApplicationInfoName.SystemStorage, storage.Elements()));
+            }
+        }
     }
 
     partial class BenchmarkRun : IBenchmarkRun

@@ -240,5 +240,214 @@ namespace BenchmarkClient
         private volatile bool isInitialized = false;
         private volatile bool isCollecting = false;
         private volatile bool hasPendingData = false;
+
+        /// <summary>
+        /// The worker thread's body: it makes the dispatcher that every call to the component
+        /// goes through, and runs it until Deinit shuts it down.
+        /// </summary>
+        private void StartDispatcher()
+        {
+            this.dispatcher = Dispatcher.CurrentDispatcher;
+            this.isThreadReady = true;
+            Dispatcher.Run();
+        }
+
+        /// <summary>
+        /// Creates the system-information component and takes its interfaces; isInitialized
+        /// tells whether that worked.
+        /// </summary>
+        private void InitFMSI()
+        {
+            try
+            {
+                this.comObject = System.Activator.CreateInstance(System.Type.GetTypeFromProgID("MinotecSystemInfo.SystemInfo", true));
+                this.systemInfo2 = (IMinotecSystemInfo2)this.comObject;
+                this.systemInfo3 = (IMinotecSystemInfo3)this.comObject;
+                this.systemInfoVersion = (IMinotecSystemInfoVersion)this.comObject;
+                this.multiGpuInfo = (IMinotecSystemInfoMultiGPU)this.comObject;
+                this.systemInfoQuery = (IMinotecSystemInfoQuery)this.comObject;
+                this.legacyQuery = (IMinotecSystemInfoLegacyQuery)this.comObject;
+                this.storageQuery = (IMinotecSystemInfoQueryStorage)this.comObject;
+                this.monitoring = (IMinotecSystemInfoMonitoring)this.comObject;
+                this.isInitialized = true;
+            }
+            catch (System.Exception)
+            {
+                this.isInitialized = false;
+            }
+        }
+
+        private void CollectFMSI()
+        {
+            try
+            {
+                this.systemInfo3.collect();
+                this.hasPendingData = true;
+            }
+            finally
+            {
+                this.isCollecting = false;
+            }
+        }
+
+        private string ate()
+        {
+            string xml;
+            this.systemInfo2.getXML(out xml);
+            return xml;
+        }
+
+        private string fq(string style)
+        {
+            string xml;
+            this.systemInfo2.getXMLStyled(out xml, style);
+            return xml;
+        }
+
+        private byte[] fq()
+        {
+            byte[] xml;
+            this.systemInfo3.getUTF8XML(out xml);
+            return xml;
+        }
+
+        private string atg()
+        {
+            string guid;
+            this.systemInfo3.getGuid(out guid);
+            return guid;
+        }
+
+        private string ati()
+        {
+            string name;
+            this.systemInfoQuery.getCPUName(out name);
+            return name;
+        }
+
+        private string fr()
+        {
+            string vendor;
+            this.systemInfoQuery.getCPUVendor(out vendor);
+            return vendor;
+        }
+
+        private string fs()
+        {
+            string card;
+            this.systemInfoQuery.getGPUName(out card);
+            return card;
+        }
+
+        private string ft()
+        {
+            string os;
+            this.systemInfoQuery.getOS(out os);
+            return os;
+        }
+
+        private string fu()
+        {
+            string xml;
+            this.storageQuery.getStorageInfo(out xml);
+            return xml;
+        }
+
+        private string fv()
+        {
+            string version;
+            this.systemInfoVersion.getXMLVersion(out version);
+            return version;
+        }
+
+        private string fw()
+        {
+            string version;
+            this.systemInfoVersion.getBinVersion(out version);
+            return version;
+        }
+
+        private int GetMultiGPUCountFMSI()
+        {
+            uint count;
+            this.multiGpuInfo.getMultiGPUCount(out count);
+            return (int)count;
+        }
+
+        private ulong GetMemoryFMSI()
+        {
+            ulong memory;
+            this.systemInfoQuery.getMemory(out memory);
+            return memory;
+        }
+
+        // Clocks are read fresh (update 1) for the first core or GPU.
+        private ulong GetCPUMaxClockFMSI()
+        {
+            ulong clock;
+            this.legacyQuery.getCPUMaxClock(1, 0, out clock);
+            return clock;
+        }
+
+        private ulong GetCPUIdleClockFMSI()
+        {
+            ulong clock;
+            this.legacyQuery.getCPUIdleClock(1, 0, out clock);
+            return clock;
+        }
+
+        private ulong GetGPUEngineClockFMSI()
+        {
+            ulong clock;
+            this.legacyQuery.getGPUEngineClock(0, out clock);
+            return clock;
+        }
+
+        private ulong GetGPUMemoryClockFMSI()
+        {
+            ulong clock;
+            this.legacyQuery.getGPUMemoryClock(0, out clock);
+            return clock;
+        }
+
+        private void UpdateCPUFMSI()
+        {
+            this.legacyQuery.updateCPU();
+        }
+
+        private void UpdateGPUFMSI()
+        {
+            this.legacyQuery.updateGPU();
+        }
+
+        private void UpdateApplicationsFMSI()
+        {
+            this.legacyQuery.updateApplications();
+        }
+
+        private void UpdateProcessesFMSI()
+        {
+            this.legacyQuery.updateProcesses();
+        }
+
+        private void BeginMonitoringFMSI(int interval)
+        {
+            this.monitoring.beginMonitoring(interval);
+        }
+
+        private void PauseMonitoringFMSI(bool pause)
+        {
+            this.monitoring.pauseMonitoring((byte)(pause ? 1 : 0));
+        }
+
+        private void MonitoringMarkFMSI(long id)
+        {
+            this.monitoring.monitoringMark(id);
+        }
+
+        private void EndMonitoringFMSI()
+        {
+            this.monitoring.endMonitoring();
+        }
     }
 }

@@ -254,5 +254,23 @@ namespace BenchmarkClient
 
             lastState = args.State;
         }
+
+        /// <summary>
+        /// One response line: the code as a number, a space and the message. State changes come
+        /// from the workload's own threads, so writes are serialized.
+        /// </summary>
+        private void respond(WorkloadResponseCode code, string message)
+        {
+            lock (writer)
+            {
+                writer.WriteLine(((long)code).ToString() + " " + message);
+                writer.Flush();
+            }
+        }
+
+        private string readLine()
+        {
+            return reader.ReadLine();
+        }
     }
 }

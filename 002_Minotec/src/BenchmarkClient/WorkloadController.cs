@@ -52,7 +52,7 @@ namespace BenchmarkClient
         private WorkloadStateChangedHandler stateChangedHandler;
 
         private EventWaitHandle responseEvent = new EventWaitHandle(false, EventResetMode.AutoReset);
-        private WorkloadResponseCode lastError = WorkloadResponseCode.None;
+        private WorkloadResponseCode lastError = WorkloadResponseCode.Unknown;
         private volatile string lastErrorMessage = "";
 
         private Process process = new Process();
@@ -344,6 +344,139 @@ namespace BenchmarkClient
         public void Exit()
         {
             SendCommandThreaded(WorkloadState.Exit, StringTable.Э());
+        }
+
+        /////////////////////////////////////////////////////////////////
+        // Implementation
+
+        private System.Text.StringBuilder resultLines;
+
+        /// <summary>
+        /// Starts the workload program that the "binary" setting names, with the "arguments"
+        /// setting, through the wrapper program when the settings name one. Its standard input
+        /// takes the commands and each line of its standard output is one response.
+        /// </summary>
+        private bool startWorkload()
+        {
+            string binary = settingsParser.GetBinFilePath("binary");
+            string arguments = settingsParser.GetValue("arguments");
+            string wrapper = settingsParser.GetValue("workload_wrapper_binary");
+
+            ProcessStartInfo info = process.StartInfo;
+            info.FileName = binary;
+            info.Arguments = arguments;
+            if (wrapper != "")
+            {
+                info.FileName = wrapper;
+                info.Arguments = settingsParser.GetValue("workload_wrapper_arguments") + " \"" + binary + "\" " + arguments;
+            }
+            info.WorkingDirectory = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(binary));
+            info.CreateNoWindow = true;
+            info.UseShellExecute = false;
+            info.RedirectStandardInput = true;
+            info.RedirectStandardOutput = true;
+            info.StandardOutputEncoding = new System.Text.UTF8Encoding(false);
+            process.EnableRaisingEvents = true;
+            process.OutputDataReceived += new DataReceivedEventHandler(readResponse);
+            process.Exited += new EventHandler(processExited);
+
+            // A crashing workload must not stop the run with an error dialog.
+            SetErrorMode(SEM_FAILCRITICALERRORS | SEM_NOGPFAULTERRORBOX);
+            try
+            {
+                processStarted = process.Start();
+            }
+            catch (Exception e)
+            {
+                lastErrorMessage = e.Message;
+                return false;
+            }
+            process.StandardInput.AutoFlush = true;
+            process.BeginOutputReadLine();
+            return processStarted;
+        }
+
+        private void sendCommand(string command)
+        {
+            lock (process)
+            {
+                if (processStarted && !process.HasExited)
+                {
+                    process.StandardInput.WriteLine(command);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A response line is the response code as a number, a space and a message.
+        /// </summary>
+        private void readResponse(object sender, DataReceivedEventArgs e)
+        {
+            if (e.Data == null)
+            {
+                return;
+            }
+            int space = e.Data.IndexOf(' ');
+            long number;
+            if (!long.TryParse(space < 0 ? e.Data : e.Data.Substring(0, space), out number))
+            {
+                return;
+            }
+            WorkloadResponseCode code = (WorkloadResponseCode)number;
+            string message = space < 0 ? "" : e.Data.Substring(space + 1);
+
+            switch (code)
+            {
+                case WorkloadResponseCode.ResultBegin:
+                    resultLines = new System.Text.StringBuilder();
+                    break;
+                case WorkloadResponseCode.ResultLine:
+                    if (resultLines != null) resultLines.AppendLine(message);
+                    break;
+                case WorkloadResponseCode.ResultEnd:
+                    results = resultLines != null ? resultLines.ToString() : "";
+                    resultLines = null;
+                    ResultEvent.Set();
+                    break;
+                case WorkloadResponseCode.ResultFail:
+                    ResultEvent.Set();
+                    break;
+                case WorkloadResponseCode.WorkExtra:
+                    lastError = code;
+                    State = WorkloadState.WorkExtra;
+                    break;
+                case WorkloadResponseCode.ExitOK:
+                    lastError = code;
+                    State = WorkloadState.Exit;
+                    break;
+                case WorkloadResponseCode.SettingsOK:
+                case WorkloadResponseCode.SettingsError:
+                case WorkloadResponseCode.SingleInitOK:
+                case WorkloadResponseCode.SingleInitCancel:
+                case WorkloadResponseCode.SingleInitError:
+                case WorkloadResponseCode.InitOK:
+                case WorkloadResponseCode.InitCancel:
+                case WorkloadResponseCode.InitError:
+                case WorkloadResponseCode.WorkOK:
+                case WorkloadResponseCode.WorkCancel:
+                case WorkloadResponseCode.WorkError:
+                case WorkloadResponseCode.WorkBatteryDepleted:
+                case WorkloadResponseCode.DeinitOK:
+                case WorkloadResponseCode.DeinitError:
+                    // The phase has ended, with this outcome.
+                    lastError = code;
+                    lastErrorMessage = message;
+                    State = WorkloadState.Idle;
+                    break;
+            }
+            responseEvent.Set();
+        }
+
+        private void processExited(object sender, EventArgs e)
+        {
+            lastError = WorkloadResponseCode.ProcessExited;
+            State = WorkloadState.Exit;
+            ResultEvent.Set();
         }
     }
 }
