@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -556,6 +557,503 @@ namespace BenchmarkClient
         internal BenchmarkRun()
         {
             m_WindowMessenger = new WindowMessenger(StringTable.ReadSegment112());
+        }
+
+        /// <summary>
+        /// Reads the definition that SetBenchmarkXml was given, as the planner writes it:
+        /// benchmark/settings/setting (name, value) and benchmark/sets/set, each set with a name,
+        /// its own settings and workloads/workload (name, settings). A set's settings come before
+        /// the benchmark's and a workload's before its set's, so the nearest value wins.
+        /// </summary>
+        private bool BenchmarkStep_Init()
+        {
+            try
+            {
+                m_AllSets.Clear();
+                XElement benchmarkSettings = m_ResultXml.Element("settings") ?? new XElement("settings");
+                XmlSettingsParser settings = NewSettingsParser(benchmarkSettings);
+                GlobalSettings.Platform.Id = settings.GetValue("platform", GlobalSettings.Platform.Id);
+                m_Repeats = (int)settings.GetLongValue("repeat_count", 1);
+                m_PollIntervalMs = (int)settings.GetLongValue("poll_interval", m_PollIntervalMs);
+                m_OnlineMessagingContextRegexString = settings.GetValue("online_messaging_context_regex", m_OnlineMessagingContextRegexString);
+                m_OnlineMessagesPollingIntervallMs = (int)settings.GetLongValue("online_messages_polling_interval", m_OnlineMessagesPollingIntervallMs);
+                m_RunThreadBenchmarkExecutionIsDisabled = settings.GetBoolValue("disable_benchmark_execution", false);
+                m_RunThreadRevolutionKillEnabled = settings.GetBoolValue("revolution_kill", false);
+                m_RunThreadRepeatResults = settings.GetBoolValue("repeat_results", true);
+                m_RunOnBattery = settings.GetBoolValue("run_on_battery", false);
+
+                XElement sets = m_ResultXml.Element("sets") ?? new XElement("sets");
+                foreach (XElement setNode in sets.Elements("set"))
+                {
+                    BenchmarkSet set = new BenchmarkSet();
+                    set.m_Node = setNode;
+                    set.m_XName = setNode.Element("name");
+                    set.m_Name = set.m_XName.Value;
+                    set.m_Settings = new XElement("settings", setNode.Element("settings") != null ? setNode.Element("settings").Elements() : null, benchmarkSettings.Elements());
+                    XmlSettingsParser setSettings = NewSettingsParser(set.m_Settings);
+                    set.m_Enabled = setSettings.GetBoolValue("enabled", true);
+                    set.m_PreWorkSleep = (int)setSettings.GetLongValue("pre_work_sleep", 0);
+                    set.m_PreWorkCommandBinary = setSettings.GetValue("pre_work_command_binary");
+                    set.m_PreWorkCommandArguments = setSettings.GetValue("pre_work_command_arguments");
+                    set.m_PreWorkCommandTimeout = (int)setSettings.GetLongValue("pre_work_command_timeout", c_CommandTimeoutInfinite);
+                    set.m_PostWorkCommandBinary = setSettings.GetValue("post_work_command_binary");
+                    set.m_PostWorkCommandArguments = setSettings.GetValue("post_work_command_arguments");
+                    set.m_PostWorkCommandTimeout = (int)setSettings.GetLongValue("post_work_command_timeout", c_CommandTimeoutInfinite);
+                    set.m_CommandDir = setSettings.GetValue("command_dir", setSettings.GetValue("base_binary_path"));
+                    set.m_WindowMessageIdentifier = (uint)setSettings.GetLongValue("window_message_identifier", 0);
+
+                    XElement workloads = setNode.Element("workloads") ?? new XElement("workloads");
+                    foreach (XElement workloadNode in workloads.Elements("workload"))
+                    {
+                        WorkloadItem workload = new WorkloadItem();
+                        workload.m_Node = workloadNode;
+                        workload.m_XName = workloadNode.Element("name");
+                        workload.m_Name = workload.m_XName.Value;
+                        workload.m_Settings = new XElement("settings", workloadNode.Element("settings") != null ? workloadNode.Element("settings").Elements() : null, set.m_Settings.Elements());
+                        XmlSettingsParser workloadSettings = NewSettingsParser(workload.m_Settings);
+                        workload.m_Enabled = workloadSettings.GetBoolValue("enabled", true);
+                        workload.m_StayAlive = workloadSettings.GetBoolValue("stay_alive", false);
+                        workload.m_StayAliveTag = workloadSettings.GetValue("stay_alive_tag", workload.m_Name);
+                        workload.m_AllowFail = workloadSettings.GetBoolValue("allow_fail", false);
+                        workload.m_DefaultFailResult = workloadSettings.GetDoubleValue("default_fail_result", 0.0);
+                        set.m_AllWorkloads.Add(workload);
+                    }
+                    set.ResetRuntimeData();
+                    m_AllSets.Add(set);
+                }
+
+                // The results go into the same document, in the layout ResultExporter reads.
+                m_GeneralResultState = m_ResultXml.Element("workloads");
+                if (m_GeneralResultState == null)
+                {
+                    m_GeneralResultState = new XElement("workloads");
+                    m_ResultXml.Add(m_GeneralResultState);
+                }
+                m_Battery = m_RunOnBattery ? new BatteryStatus() : null;
+                m_RepeatsDone = 0;
+                m_RunThreadBenchmarkExecutionBegan = false;
+                return true;
+            }
+            catch (Exception e)
+            {
+                RaiseError(e.Message);
+                return false;
+            }
+        }
+
+        private static XmlSettingsParser NewSettingsParser(XElement settings)
+        {
+            XmlSettingsParser parser = new XmlSettingsParser();
+            parser.Settings = settings;
+            return parser;
+        }
+
+        /// <summary>
+        /// The run on its worker thread: the system info first, then every enabled set in order,
+        /// as many times as the definition repeats it, until the end or a cancel.
+        /// </summary>
+        private void BenchmarkStep_Run(object state)
+        {
+            try
+            {
+                if (SystemInfo != null)
+                {
+                    Raise(BenchmarkRunEventArgs.Type.BeginSystemInfoCollect, null);
+                    SystemInfo.Init();
+                    SystemInfo.Collect();
+                    while (SystemInfo.Collecting)
+                    {
+                        Thread.Sleep(m_PollIntervalMs);
+                    }
+                    Raise(BenchmarkRunEventArgs.Type.EndSystemInfoCollect, null);
+                }
+
+                m_EventArgs.Clear();
+                Raise(BenchmarkRunEventArgs.Type.BeginBenchmark, null);
+                m_RunThreadBenchmarkExecutionBegan = true;
+                List<BenchmarkSet> enabledSets = m_AllSets.FindAll(set => set.m_Enabled);
+                for (int repeat = 1; repeat <= m_Repeats && !m_CancelRequired; repeat++)
+                {
+                    for (int i = 0; i < enabledSets.Count && !m_CancelRequired; i++)
+                    {
+                        RunSet(enabledSets[i], i + 1, enabledSets.Count, repeat);
+                    }
+                    m_RepeatsDone = repeat;
+                    // With revolution kill, workloads kept alive do not outlive the repeat.
+                    if (m_RunThreadRevolutionKillEnabled)
+                    {
+                        EndStayAliveWorkloads();
+                    }
+                }
+                foreach (BenchmarkSet set in m_AllSets.FindAll(set => !set.m_Enabled))
+                {
+                    SetResultXml(set).Add(new XElement("status", StatusCodeName(StatusCode.Disabled)));
+                }
+                EndStayAliveWorkloads();
+            }
+            catch (Exception e)
+            {
+                RaiseError(e.Message);
+            }
+            finally
+            {
+                if (m_RunThreadBenchmarkExecutionBegan)
+                {
+                    Raise(BenchmarkRunEventArgs.Type.EndBenchmark, null);
+                }
+                m_Running = false;
+            }
+        }
+
+        private void RunSet(BenchmarkSet set, int setIndex, int totalSets, int repeat)
+        {
+            set.ResetRuntimeData();
+            m_EventArgs.Clear();
+            m_EventArgs.m_Set = set.m_Name;
+            m_EventArgs.m_SetIndex = setIndex;
+            m_EventArgs.m_TotalSets = totalSets;
+            m_EventArgs.m_RepeatIndex = repeat;
+            m_EventArgs.m_TotalRepeats = m_Repeats;
+            Raise(BenchmarkRunEventArgs.Type.BeginSet, set);
+
+            // On battery the set waits until the machine runs from its battery.
+            if (m_Battery != null)
+            {
+                Raise(BenchmarkRunEventArgs.Type.BeginBatteryWait, set);
+                while (!m_CancelRequired && !(m_Battery.Update() && m_Battery.Discharging))
+                {
+                    Thread.Sleep(m_PollIntervalMs);
+                }
+                Raise(BenchmarkRunEventArgs.Type.EndBatteryWait, set);
+            }
+
+            set.m_CurrentWorkloads.AddRange(set.m_AllWorkloads.FindAll(workload => workload.m_Enabled && !m_RunThreadBenchmarkExecutionIsDisabled));
+
+            set.m_TimeInitBegin = DateTime.Now;
+            Raise(BenchmarkRunEventArgs.Type.BeginSetInit, set);
+            foreach (WorkloadItem workload in set.m_CurrentWorkloads)
+            {
+                // A workload kept alive is set up once and then shared by every item of its tag.
+                if (workload.m_StayAlive)
+                {
+                    WorkloadItem alive = m_AllSets.SelectMany(s => s.m_AllWorkloads).FirstOrDefault(w => w.m_StayAlive && w.m_StayAliveTag == workload.m_StayAliveTag && w.m_Workload != null);
+                    workload.m_Workload = alive != null ? alive.m_Workload : null;
+                }
+                if (workload.m_Workload == null)
+                {
+                    workload.m_Workload = BenchmarkUtilityFactory.CreateWorkload();
+                    workload.m_Workload.Settings = workload.m_Settings.ToString();
+                    workload.m_TimeSingleInitBegin = DateTime.Now;
+                    RunPhase(set, workload, workload.m_Workload.SingleInit, WorkloadResponseCode.SingleInitOK, StatusCode.SingleInitFail, BenchmarkRunEventArgs.Type.BeginWorkloadSingleInit, BenchmarkRunEventArgs.Type.EndWorkloadSingleInit);
+                    workload.m_TimeSingleInitEnd = DateTime.Now;
+                }
+                if (workload.m_Status == StatusCode.OK)
+                {
+                    workload.m_TimeInitBegin = DateTime.Now;
+                    RunPhase(set, workload, workload.m_Workload.Init, WorkloadResponseCode.InitOK, StatusCode.InitFail, BenchmarkRunEventArgs.Type.BeginWorkloadInit, BenchmarkRunEventArgs.Type.EndWorkloadInit);
+                    workload.m_TimeInitEnd = DateTime.Now;
+                }
+            }
+            set.m_TimeInitEnd = DateTime.Now;
+            Raise(BenchmarkRunEventArgs.Type.EndSetInit, set);
+
+            if (set.StatusOK() && !m_CancelRequired)
+            {
+                Thread.Sleep(set.m_PreWorkSleep);
+                RunCommand(set.m_PreWorkCommandBinary, set.m_PreWorkCommandArguments, set.m_PreWorkCommandTimeout, set.m_CommandDir);
+                RunSetWork(set);
+                RunCommand(set.m_PostWorkCommandBinary, set.m_PostWorkCommandArguments, set.m_PostWorkCommandTimeout, set.m_CommandDir);
+                foreach (WorkloadItem workload in set.m_CurrentWorkloads)
+                {
+                    AddWorkloadResult(set, workload, repeat);
+                }
+            }
+
+            set.m_TimeDeinitBegin = DateTime.Now;
+            Raise(BenchmarkRunEventArgs.Type.BeginSetDeinit, set);
+            foreach (WorkloadItem workload in set.m_CurrentWorkloads)
+            {
+                if (workload.m_Workload != null && (!workload.m_StayAlive || workload.m_Status != StatusCode.OK))
+                {
+                    workload.m_TimeDeinitBegin = DateTime.Now;
+                    RunPhase(set, workload, workload.m_Workload.Deinit, WorkloadResponseCode.DeinitOK, workload.m_Status, BenchmarkRunEventArgs.Type.BeginWorkloadDeinit, BenchmarkRunEventArgs.Type.EndWorkloadDeinit);
+                    workload.m_TimeDeinitEnd = DateTime.Now;
+                    workload.m_Workload.CleanUp();
+                    workload.m_Workload = null;
+                }
+            }
+            set.m_TimeDeinitEnd = DateTime.Now;
+            Raise(BenchmarkRunEventArgs.Type.EndSetDeinit, set);
+
+            if (m_CancelRequired)
+            {
+                set.SetStatus(StatusCode.Cancel);
+            }
+            SetResultXml(set).Add(new XElement("repeat", new XAttribute("index", repeat), new XElement("status", StatusCodeName(set.m_Status)),
+                TimeXml("initBegin", set.m_TimeInitBegin), TimeXml("initEnd", set.m_TimeInitEnd), TimeXml("workBegin", set.m_TimeWorkBegin),
+                TimeXml("workEnd", set.m_TimeWorkEnd), TimeXml("deinitBegin", set.m_TimeDeinitBegin), TimeXml("deinitEnd", set.m_TimeDeinitEnd)));
+            Raise(BenchmarkRunEventArgs.Type.EndSet, set);
+        }
+
+        /// <summary>
+        /// The workloads of a set work together. One that reaches its extra work keeps the machine
+        /// busy until every other has ended or reached its own; then they are told to finish.
+        /// </summary>
+        private void RunSetWork(BenchmarkSet set)
+        {
+            List<WorkloadItem> working = set.m_CurrentWorkloads.FindAll(workload => workload.m_Status == StatusCode.OK);
+            set.m_TimeWorkBegin = DateTime.Now;
+            Raise(BenchmarkRunEventArgs.Type.BeginSetWork, set);
+            foreach (WorkloadItem workload in working)
+            {
+                workload.m_TimeWorkBegin = DateTime.Now;
+                RaiseWorkload(BenchmarkRunEventArgs.Type.BeginWorkloadWork, workload, "");
+                workload.m_Workload.Work();
+            }
+            bool canceled = false;
+            while (!working.TrueForAll(workload => workload.m_Workload.WaitForIdle(0) || workload.m_TimeWorkExtra != null))
+            {
+                foreach (WorkloadItem workload in working)
+                {
+                    if (workload.m_TimeWorkExtra == null && workload.m_Workload.WaitForWorkExtra(0))
+                    {
+                        workload.m_TimeWorkExtra = DateTime.Now;
+                        RaiseWorkload(BenchmarkRunEventArgs.Type.BeginWorkloadWorkExtra, workload, "");
+                    }
+                }
+                if (m_CancelRequired && !canceled)
+                {
+                    canceled = true;
+                    working.ForEach(workload => workload.m_Workload.Cancel());
+                }
+                Thread.Sleep(m_PollIntervalMs);
+            }
+            foreach (WorkloadItem workload in working)
+            {
+                if (workload.m_TimeWorkExtra != null)
+                {
+                    workload.m_Workload.Finish();
+                }
+            }
+            foreach (WorkloadItem workload in working)
+            {
+                while (!workload.m_Workload.WaitForIdle(m_PollIntervalMs))
+                {
+                }
+                workload.m_TimeWorkEnd = DateTime.Now;
+                RaiseWorkload(BenchmarkRunEventArgs.Type.EndWorkloadWork, workload, "");
+                string message;
+                WorkloadResponseCode code = workload.m_Workload.GetLastError(out message);
+                if (code != WorkloadResponseCode.WorkOK)
+                {
+                    Fail(set, workload, code == WorkloadResponseCode.WorkBatteryDepleted ? StatusCode.BatteryDepleted : StatusCode.WorkFail, message);
+                }
+            }
+            set.m_TimeWorkEnd = DateTime.Now;
+            Raise(BenchmarkRunEventArgs.Type.EndSetWork, set);
+        }
+
+        private delegate void WorkloadCommand();
+
+        /// <summary>
+        /// Runs one phase of a workload and waits for it to end; a cancel is passed on to the
+        /// workload once. False when the phase did not end with its OK response.
+        /// </summary>
+        private bool RunPhase(BenchmarkSet set, WorkloadItem workload, WorkloadCommand command, WorkloadResponseCode ok, StatusCode failStatus, BenchmarkRunEventArgs.Type begin, BenchmarkRunEventArgs.Type end)
+        {
+            RaiseWorkload(begin, workload, "");
+            command();
+            bool canceled = false;
+            while (!workload.m_Workload.WaitForIdle(m_PollIntervalMs))
+            {
+                if (m_CancelRequired && !canceled)
+                {
+                    canceled = true;
+                    workload.m_Workload.Cancel();
+                }
+            }
+            RaiseWorkload(end, workload, "");
+            string message;
+            WorkloadResponseCode code = workload.m_Workload.GetLastError(out message);
+            if (code == ok)
+            {
+                return true;
+            }
+            Fail(set, workload, failStatus, message);
+            return false;
+        }
+
+        /// <summary>
+        /// A failed workload fails its set, unless the workload is allowed to fail.
+        /// </summary>
+        private void Fail(BenchmarkSet set, WorkloadItem workload, StatusCode status, string message)
+        {
+            status = m_CancelRequired ? StatusCode.Cancel : status;
+            workload.SetStatus(status);
+            if (!workload.m_AllowFail)
+            {
+                set.SetStatus(status);
+            }
+            if (status != StatusCode.Cancel)
+            {
+                RaiseError(set.m_Name + " " + workload.m_Name + " " + StatusCodeName(status) + " " + message);
+            }
+        }
+
+        /// <summary>
+        /// Adds a workload's results of this repeat under set/runs/run (the workload), as a
+        /// workload element with the repeat's index; without repeat results only the last repeat
+        /// is kept. A workload that was allowed to fail gets its default result instead.
+        /// </summary>
+        private void AddWorkloadResult(BenchmarkSet set, WorkloadItem workload, int repeat)
+        {
+            XElement results;
+            if (workload.m_Status == StatusCode.OK)
+            {
+                string resultText = workload.m_Workload.Results;
+                results = resultText.Trim() == "" ? new XElement("workload") : XElement.Parse(resultText);
+            }
+            else if (workload.m_AllowFail)
+            {
+                results = new XElement("workload", new XElement("result", ResultValueConversion.FormatStandardResult(workload.m_DefaultFailResult)));
+            }
+            else
+            {
+                return;
+            }
+            results.Name = "workload";
+            results.SetAttributeValue("index", repeat);
+            results.Add(new XElement("status", StatusCodeName(workload.m_Status)),
+                TimeXml("singleInitBegin", workload.m_TimeSingleInitBegin), TimeXml("singleInitEnd", workload.m_TimeSingleInitEnd),
+                TimeXml("initBegin", workload.m_TimeInitBegin), TimeXml("initEnd", workload.m_TimeInitEnd),
+                TimeXml("workBegin", workload.m_TimeWorkBegin), TimeXml("workExtra", workload.m_TimeWorkExtra), TimeXml("workEnd", workload.m_TimeWorkEnd));
+
+            XElement setXml = SetResultXml(set);
+            XElement runs = setXml.Element("runs");
+            XElement run = runs.Elements("run").FirstOrDefault(r => (string)r.Element("clientId") == workload.m_Name);
+            if (run == null)
+            {
+                run = new XElement("run", new XElement("clientId", workload.m_Name), new XElement("workloads"));
+                runs.Add(run);
+            }
+            if (!m_RunThreadRepeatResults)
+            {
+                run.Element("workloads").RemoveNodes();
+            }
+            run.Element("workloads").Add(results);
+
+            XElement primary = results.Element("result");
+            RaiseWorkload(BenchmarkRunEventArgs.Type.WorkloadResult, workload, primary != null ? primary.Value + " " + (string)primary.Attribute("unit") : "");
+
+            // With workload file logging on, the workload's log lines go to a file of their own in
+            // the run's log folder.
+            XmlSettingsParser settings = NewSettingsParser(workload.m_Settings);
+            if (results.Element("log") != null && settings.GetBoolValue("workload_file_log", false))
+            {
+                workload.m_LogPath = System.IO.Path.Combine(settings.GetValue("base_log_path"), set.m_Name + "_" + workload.m_Name + "_" + repeat + ".log");
+                System.IO.File.WriteAllLines(workload.m_LogPath, results.Element("log").Elements("logLine").Select(line => line.Value).ToArray());
+                RaiseWorkload(BenchmarkRunEventArgs.Type.WorkloadLog, workload, workload.m_LogPath);
+            }
+        }
+
+        /// <summary>
+        /// The set's element under the run's results, made on first use.
+        /// </summary>
+        private XElement SetResultXml(BenchmarkSet set)
+        {
+            XElement setXml = m_GeneralResultState.Elements("workload").FirstOrDefault(w => (string)w.Element("clientId") == set.m_Name);
+            if (setXml == null)
+            {
+                setXml = new XElement("workload", new XElement("clientId", set.m_Name), new XElement("runs"));
+                m_GeneralResultState.Add(setXml);
+            }
+            return setXml;
+        }
+
+        private static XElement TimeXml(string name, DateTime? time)
+        {
+            return time == null ? null : new XElement(name, ((DateTime)time).ToString("o"));
+        }
+
+        private static string StatusCodeName(StatusCode status)
+        {
+            return StatusCodeNames.ContainsKey(status) ? StatusCodeNames[status] : status.ToString();
+        }
+
+        /// <summary>
+        /// Ends every workload that is still kept alive.
+        /// </summary>
+        private void EndStayAliveWorkloads()
+        {
+            foreach (WorkloadItem workload in m_AllSets.SelectMany(set => set.m_AllWorkloads).Where(w => w.m_Workload != null))
+            {
+                IWorkload alive = workload.m_Workload;
+                foreach (WorkloadItem sharing in m_AllSets.SelectMany(set => set.m_AllWorkloads).Where(w => w.m_Workload == alive))
+                {
+                    sharing.m_Workload = null;
+                }
+                alive.Deinit();
+                alive.WaitForIdle(c_CommandTimeoutInfinite);
+                alive.CleanUp();
+            }
+        }
+
+        /// <summary>
+        /// Runs a pre or post work command in the command folder and waits for it; one that
+        /// outlasts its timeout is killed and reported.
+        /// </summary>
+        private void RunCommand(string binary, string arguments, int timeout, string directory)
+        {
+            if (binary == null || binary == "")
+            {
+                return;
+            }
+            System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo(binary, arguments);
+            info.UseShellExecute = false;
+            info.WorkingDirectory = directory;
+            using (System.Diagnostics.Process command = System.Diagnostics.Process.Start(info))
+            {
+                if (!command.WaitForExit(timeout))
+                {
+                    command.Kill();
+                    RaiseError(binary + " " + timeout);
+                }
+            }
+        }
+
+        private void Raise(BenchmarkRunEventArgs.Type type, BenchmarkSet set)
+        {
+            m_EventArgs.m_Type = type;
+            if (m_Battery != null && m_Battery.Update())
+            {
+                m_EventArgs.m_BatteryChargeRemaining = m_Battery.EstimatedIntChargeRemaining;
+                m_EventArgs.m_BatteryMinutesRemaining = m_Battery.EstimatedMinutesRemaining;
+                m_EventArgs.m_BatteryDischarging = m_Battery.Discharging;
+            }
+            if (OnBenchmarkRunEvent != null)
+            {
+                OnBenchmarkRunEvent(this, m_EventArgs);
+            }
+            if (set != null)
+            {
+                m_WindowMessenger.Send(set.m_WindowMessageIdentifier, type);
+            }
+        }
+
+        private void RaiseWorkload(BenchmarkRunEventArgs.Type type, WorkloadItem workload, string message)
+        {
+            m_EventArgs.m_Workload = workload.m_Name;
+            m_EventArgs.m_Message = message;
+            Raise(type, null);
+            m_EventArgs.m_Workload = "";
+            m_EventArgs.m_Message = "";
+        }
+
+        private void RaiseError(string message)
+        {
+            m_EventArgs.m_Message = message;
+            Raise(BenchmarkRunEventArgs.Type.Error, null);
+            m_EventArgs.m_Message = "";
         }
     }
 }
