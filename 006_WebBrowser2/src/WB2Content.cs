@@ -49,7 +49,7 @@ namespace WebBrowser2
 
         public WorkloadContentResult SingleInit()
         {
-            return WorkloadContentResult.Success;
+            return WorkloadContentResult.OK;
         }
 
         public WorkloadContentResult Init()
@@ -89,7 +89,7 @@ namespace WebBrowser2
             // Checks
             if (datafilefilename == "")
             {
-                return WorkloadContentResult.ArchiveExtractionFailed;
+                return WorkloadContentResult.Error;
             }
 
             m_ArchiveReader = BenchmarkUtilityFactory.CreateArchiveReader();
@@ -121,7 +121,7 @@ namespace WebBrowser2
             // rendered.
             m_Window.NavigateTabs(m_Pages);
 
-            return WorkloadContentResult.Success;
+            return WorkloadContentResult.OK;
         }
 
         public WorkloadContentResult Work()
@@ -175,16 +175,16 @@ namespace WebBrowser2
             // Cancel takes precedence over a window-moved failure.
             if (m_Cancel)
             {
-                return WorkloadContentResult.Canceled;
+                return WorkloadContentResult.Cancel;
             }
 
             if (ok)
             {
-                return WorkloadContentResult.Success;
+                return WorkloadContentResult.OK;
             }
             else
             {
-                return WorkloadContentResult.ArchiveExtractionFailed;
+                return WorkloadContentResult.Error;
             }
         }
 

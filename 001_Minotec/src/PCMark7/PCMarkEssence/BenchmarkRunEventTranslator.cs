@@ -56,7 +56,7 @@ namespace Minotec.PCMark7.PCMarkEssence
                 case BenchmarkRunEventArgs.Type.Error:
                     message += "[Error] " + args.m_Message;
                     break;
-                case BenchmarkRunEventArgs.Type.WorkloadResultReported:
+                case BenchmarkRunEventArgs.Type.WorkloadResult:
                     message += "[Workload Result] " + WorkloadResultDetails(args);
                     break;
                 case BenchmarkRunEventArgs.Type.WorkloadLog:

@@ -42,7 +42,7 @@ namespace Minotec.PCMark7.PCMarkEssence
             if (!m_IsEnabled)
                 return;
 
-            if (args.m_Type == BenchmarkRunEventArgs.Type.Ready)
+            if (args.m_Type == BenchmarkRunEventArgs.Type.BeginBenchmark)
             {
                 // Monitoring is paused before it begins, so nothing is sampled until the first
                 // SetStart.
@@ -50,10 +50,10 @@ namespace Minotec.PCMark7.PCMarkEssence
                 m_SystemInfo.BeginMonitoring(m_Interval);
             }
 
-            if (args.m_Type == BenchmarkRunEventArgs.Type.Finish)
+            if (args.m_Type == BenchmarkRunEventArgs.Type.EndBenchmark)
                 m_SystemInfo.EndMonitoring();
 
-            if (args.m_Type == BenchmarkRunEventArgs.Type.SetStart)
+            if (args.m_Type == BenchmarkRunEventArgs.Type.BeginSetWork)
             {
                 // The mark is a running set number with a 1-based repeat index. For example,
                 // repeat 2, 5 total sets and set index 3 give (2 - 1) * 5 + 3 = 8.
@@ -61,7 +61,7 @@ namespace Minotec.PCMark7.PCMarkEssence
                 m_SystemInfo.PauseMonitoring(false);
             }
 
-            if (args.m_Type == BenchmarkRunEventArgs.Type.SetEnd)
+            if (args.m_Type == BenchmarkRunEventArgs.Type.EndSetWork)
                 m_SystemInfo.PauseMonitoring(true);
         }
     }

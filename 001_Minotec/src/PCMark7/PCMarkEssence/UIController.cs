@@ -40,18 +40,19 @@ namespace Minotec.PCMark7.PCMarkEssence
             m_SystemInfo = BenchmarkUtilityFactory.CreateSystemInfo();
             
             m_ResultPackage = BenchmarkUtilityFactory.CreateResultPackage();
-            m_ResultPackage.SetUrl(ServerChoice.Production, "http://www.results-server.example/receiver/pcm7");
+            m_ResultPackage.SetUrl(ServerChoice.Official, "http://www.results-server.example/receiver/pcm7");
             m_ResultPackage.SetUrl(ServerChoice.Development, "http://dev.results-server.example/receiver/pcm7");
-            m_ResultPackage.SetUrl(ServerChoice.Local, "http://localhost/receiver/pcm7");
+            m_ResultPackage.SetUrl(ServerChoice.Localhost, "http://localhost/receiver/pcm7");
 
             m_OnlineMessenger = BenchmarkUtilityFactory.CreateOnlineMessenger();
-            m_OnlineMessenger.SetUrl(ServerChoice.Production, "http://www.results-server.example/messaging/pcm7");
+            m_OnlineMessenger.SetUrl(ServerChoice.Official, "http://www.results-server.example/messaging/pcm7");
             m_OnlineMessenger.SetUrl(ServerChoice.Development, "http://dev.results-server.example/messaging/pcm7");
-            m_OnlineMessenger.SetUrl(ServerChoice.Local, "http://localhost/messaging/pcm7");
+            m_OnlineMessenger.SetUrl(ServerChoice.Localhost, "http://localhost/messaging/pcm7");
 
             m_ResultParser = new ResultParser(null);
 
             m_BenchmarkRun = BenchmarkUtilityFactory.CreateBenchmarkRun();
+            m_BenchmarkRun.SystemInfo = m_SystemInfo;
             m_BenchmarkRun.OnBenchmarkRunEvent += new BenchmarkRunEventHandler(BenchmarkRunEvent);
 
             m_ResultExporter = BenchmarkUtilityFactory.CreateResultExporter();
@@ -225,11 +226,11 @@ namespace Minotec.PCMark7.PCMarkEssence
                 OnBenchmarkRunEvent(sender, args);
             }
 
-            if (args.m_Type == BenchmarkRunEventArgs.Type.Fatal)
+            if (args.m_Type == BenchmarkRunEventArgs.Type.Error)
             {
                 m_HasRunErred = true;
             }
-            if (args.m_Type == BenchmarkRunEventArgs.Type.Canceled)
+            if (args.m_Type == BenchmarkRunEventArgs.Type.Cancel)
             {
                 m_HasRunCanceled = true;
             }
@@ -237,7 +238,7 @@ namespace Minotec.PCMark7.PCMarkEssence
             // The system manager is created per run on StartBenchmark and released on
             // EndBenchmark; with EnableSystemManager false the field stays null and the
             // EndBenchmark branch does nothing.
-            if (args.m_Type == BenchmarkRunEventArgs.Type.StartBenchmark)
+            if (args.m_Type == BenchmarkRunEventArgs.Type.BeginBenchmark)
             {
                 if (m_EnableSystemManager)
                 {
