@@ -57,7 +57,9 @@ namespace Minotec.PCMark7.PCMarkEssence
 
         public static string SystemDrivePath()
         {
-            string systemDrive = Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.Windows));
+            // Where there is no Windows folder (under Mono), the temp folder's drive stands in.
+            string windowsPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
+            string systemDrive = Path.GetPathRoot(windowsPath != "" ? windowsPath : Path.GetTempPath());
             return systemDrive;
         }
 

@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Minotec.BenchmarkUtility;
+using Minotec.PCMark7.PCMarkEssence;
+using Xunit;
+
+namespace Tests
+{
+    public class PCMarkEssenceTests
+    {
+        [Fact]
+        public void KeyThatIsNotValidStaysBasicAndIsCleared()
+        {
+            Identifier.Key = "AAAA-BBBB-CCCC-DDDD";
+            LicenseManager manager = new LicenseManager(null, "1.0");
+            Assert.Equal(LicenseManager.ProductEdition.Basic, manager.Edition);
+            Assert.False(manager.IsLicenseUpgraded());
+            Assert.Equal("", Identifier.Key);
+        }
+
+        [Fact]
+        public void DefinitionHoldsTheEnabledSuitesSetsAndThePlannerSettings()
+        {
+            BenchmarkPlanner planner = new BenchmarkPlanner();
+            planner.Platform = PlatformInfo.Platform_Windows7;
+            planner.RepeatCount = 2;
+            planner.EnableSuite(BenchmarkSuite.SuiteType.Productivity, true);
+            planner.EnableSuite(BenchmarkSuite.SuiteType.Computation, true);
+            planner.EnableSuite(BenchmarkSuite.SuiteType.PCMark, false);
+            planner.EnableSet(Name.TextEditing, false);
+
+            XElement definition = planner.GetDefinition();
+
+            var sets = definition.Element("sets").Elements("set").Select(s => s.Element("name").Value).ToList();
+            var expected = BenchmarkSuite.Sets(BenchmarkSuite.SuiteType.Productivity).Concat(BenchmarkSuite.Sets(BenchmarkSuite.SuiteType.Computation)).Distinct().Where(s => s != Name.TextEditing);
+            Assert.Equal(expected, sets);
+            Func<string, string> setting = name => definition.Element("settings").Elements("setting").Single(s => s.Element("name").Value == name).Element("value").Value;
+            Assert.Equal("2", setting("repeat_count"));
+            Assert.Equal("windows7", setting("platform"));
+            Assert.Equal(planner.BenchmarkRunId, setting("benchmark_run_id"));
+            Assert.False(planner.DefaultSettings);
+        }
+
+        [Fact]
+        public void RunEventsAreTranslatedToLogText()
+        {
+            BenchmarkRunEventArgs args = new BenchmarkRunEventArgs();
+            args.Clear();
+            args.m_Set = "Text editing";
+            args.m_Workload = "Sleeper";
+            args.m_SetIndex = 2;
+            args.m_TotalSets = 5;
+            args.m_RepeatIndex = 2;
+            args.m_TotalRepeats = 3;
+            BenchmarkRunEventTranslator quiet = new BenchmarkRunEventTranslator(false);
+            BenchmarkRunEventTranslator verbose = new BenchmarkRunEventTranslator(true);
+
+            args.m_Type = BenchmarkRunEventArgs.Type.BeginSet;
+            Assert.Equal("[Begin set] 2/5 (pass 2/3) Text editing", quiet.Translate(args));
+            args.m_Type = BenchmarkRunEventArgs.Type.BeginWorkloadInit;
+            Assert.Equal("", quiet.Translate(args));
+            Assert.Equal("[Begin Workload Init] Sleeper ", verbose.Translate(args));
+            args.m_Type = BenchmarkRunEventArgs.Type.Error;
+            args.m_Message = "failed";
+            Assert.Equal("[Error] failed", quiet.Translate(args));
+        }
+
+        [Fact]
+        public void ResultFileNamesGoToTheSaveFolderWithTheirExtension()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pm-tests-" + Guid.NewGuid().ToString("N"));
+            Options.Default.DefaultSavePath = folder;
+            try
+            {
+                Assert.Equal(Path.Combine(folder, "run.pcmark-7-result"), PathManager.NormalizeDefaultDirResultFileName("run.txt"));
+                Assert.Equal(Path.Combine(folder, "run.xml"), PathManager.EnsureExtension(Path.Combine(folder, "run.pcmark-7-result"), "xml"));
+                Assert.Equal(Path.Combine(folder, "run.xml"), PathManager.UniquifyFileName("run", "xml"));
+                File.WriteAllText(Path.Combine(folder, "run.xml"), "");
+                File.WriteAllText(Path.Combine(folder, "run_1.xml"), "");
+                Assert.Equal(Path.Combine(folder, "run_2.xml"), PathManager.UniquifyFileName("run.txt", "xml"));
+                Assert.StartsWith(Path.Combine(folder, Environment.MachineName + "_"), PathManager.UniquifyFileName("", "xml"));
+            }
+            finally
+            {
+                Minotec.PCMark7.PCMarkEssence.Properties.Settings.Default.DefaultSavePath = "";
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void OptionsSavedAreReadBack()
+        {
+            Options options = Options.Default;
+            bool autoSave = options.AutoSave;
+            try
+            {
+                options.AutoSave = !autoSave;
+                options.Server = ServerChoice.Localhost;
+                options.Save();
+                options.AutoSave = autoSave;
+                options.Server = ServerChoice.Official;
+                Minotec.PCMark7.PCMarkEssence.Properties.Settings.Default.Reload();
+                Assert.Equal(!autoSave, options.AutoSave);
+                Assert.Equal(ServerChoice.Localhost, options.Server);
+            }
+            finally
+            {
+                options.AutoSave = autoSave;
+                options.Server = ServerChoice.Official;
+                options.Save();
+            }
+        }
+    }
+}
