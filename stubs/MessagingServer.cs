@@ -8,69 +8,35 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Threading;
 
 namespace StandIns
 {
-    public class MessagingServer
+    public class MessagingServer : StandInServer
     {
-        private readonly HttpListener listener = new HttpListener();
         private readonly string latestBenchmarkVersion;
         private readonly string latestSystemInfoVersion;
 
-        public MessagingServer(int port, string latestBenchmarkVersion, string latestSystemInfoVersion)
+        public MessagingServer(int port, string latestBenchmarkVersion, string latestSystemInfoVersion) : base(port, "/messaging/")
         {
-            listener.Prefixes.Add("http://localhost:" + port + "/messaging/");
             this.latestBenchmarkVersion = latestBenchmarkVersion;
             this.latestSystemInfoVersion = latestSystemInfoVersion;
         }
 
-        public void Start()
+        protected override byte[] Answer(HttpListenerContext context)
         {
-            listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Close();
-        }
-
-        private void Serve()
-        {
-            while (listener.IsListening)
+            Dictionary<string, string> request = new Dictionary<string, string>();
+            foreach (string pair in new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd().Split('&'))
             {
-                HttpListenerContext context;
-                try
+                int equals = pair.IndexOf('=');
+                if (equals > 0)
                 {
-                    context = listener.GetContext();
+                    request[pair.Substring(0, equals)] = Uri.UnescapeDataString(pair.Substring(equals + 1).Replace('+', ' '));
                 }
-                catch (HttpListenerException)
-                {
-                    return;
-                }
-                catch (ObjectDisposedException)
-                {
-                    return;
-                }
-                Dictionary<string, string> request = new Dictionary<string, string>();
-                foreach (string pair in new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd().Split('&'))
-                {
-                    int equals = pair.IndexOf('=');
-                    if (equals > 0)
-                    {
-                        request[pair.Substring(0, equals)] = Uri.UnescapeDataString(pair.Substring(equals + 1).Replace('+', ' '));
-                    }
-                }
-                string answer = Answer(request, "http://" + context.Request.Url.Authority);
-                byte[] data = Encoding.UTF8.GetBytes(answer);
-                context.Response.ContentLength64 = data.Length;
-                context.Response.OutputStream.Write(data, 0, data.Length);
-                context.Response.Close();
             }
+            return Encoding.UTF8.GetBytes(Reply(request, "http://" + context.Request.Url.Authority));
         }
 
-        private string Answer(Dictionary<string, string> request, string server)
+        private string Reply(Dictionary<string, string> request, string server)
         {
             string action = Field(request, "action");
             switch (action)
