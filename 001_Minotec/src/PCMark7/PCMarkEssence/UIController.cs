@@ -52,7 +52,6 @@ namespace Minotec.PCMark7.PCMarkEssence
             m_ResultParser = new ResultParser(null);
 
             m_BenchmarkRun = BenchmarkUtilityFactory.CreateBenchmarkRun();
-            m_BenchmarkRun.SystemInfo = m_SystemInfo;
             m_BenchmarkRun.OnBenchmarkRunEvent += new BenchmarkRunEventHandler(BenchmarkRunEvent);
 
             m_ResultExporter = BenchmarkUtilityFactory.CreateResultExporter();
@@ -182,6 +181,8 @@ namespace Minotec.PCMark7.PCMarkEssence
         {
             m_SystemMonitor.IsEnabled = Options.SystemInfo && Options.SystemInfoMonitoring;
             m_SystemMonitor.Interval = Options.SystemInfoMonitoringInterval;
+            // The run collects the system info only when the option asks for it.
+            m_BenchmarkRun.SystemInfo = Options.SystemInfo ? m_SystemInfo : null;
 
             if (Options.FileLog)
             {
