@@ -44,6 +44,17 @@ namespace Tests
         }
 
         [Fact]
+        public void CustomSuiteSettingThatConflictsWithThePlannerIsRejected()
+        {
+            BenchmarkPlanner planner = new BenchmarkPlanner();
+            planner.Platform = PlatformInfo.Platform_Windows7;
+            BenchmarkSuite custom = new BenchmarkSuite(BenchmarkSuite.SuiteType.Custom);
+            custom.Definition = XElement.Parse("<benchmark><settings><setting><name>repeat_count</name><value>7</value></setting></settings><sets /></benchmark>");
+            planner.AddSuite(custom);
+            Assert.Throws<Exception>(() => planner.GetDefinition());
+        }
+
+        [Fact]
         public void RunEventsAreTranslatedToLogText()
         {
             BenchmarkRunEventArgs args = new BenchmarkRunEventArgs();
