@@ -203,7 +203,7 @@ namespace Tests
             log.OnBenchmarkLogEvent += (sender, args) => echoed.Add(args.Message);
             foreach (string run in new[] { "run1", "run2", "run3" })
             {
-                log.BeginBenchmark(dir, run, "main.log", false, 2, null);
+                log.BeginBenchmark(dir, run, "main.log", false, 1, null);
                 log.AddEntry("entry of " + run);
                 log.AddEntry("");
                 log.EndBenchmark();
@@ -212,6 +212,12 @@ namespace Tests
             Assert.False(Directory.Exists(Path.Combine(dir, "run1")));
             Assert.Equal(new[] { "entry of run3" }, File.ReadAllLines(Path.Combine(dir, "run3", "main.log")));
             Assert.True(File.Exists(Path.Combine(dir, "run2", "main.log")));
+
+            log.BeginBenchmark(dir, "run4", "main.log", false, 0, null);
+            log.AddEntry("entry of run4");
+            log.EndBenchmark();
+            Assert.False(Directory.Exists(Path.Combine(dir, "run3")));
+            Assert.True(File.Exists(Path.Combine(dir, "run4", "main.log")));
         }
     }
 }

@@ -79,7 +79,7 @@ namespace BenchmarkClient
         /// <summary>
         /// The log folders made so far are listed, oldest first, in the history file beside them.
         /// The new folder joins the list, and the oldest folders are deleted until no more than
-        /// logCountToKeep are left.
+        /// logCountToKeep earlier ones are left beside it.
         /// </summary>
         private void DeleteLogsIfTooMany(string newDirectoryPath, int logCountToKeep)
         {
@@ -87,7 +87,7 @@ namespace BenchmarkClient
             List<string> history = File.Exists(historyPath) ? new List<string>(File.ReadAllLines(historyPath)) : new List<string>();
             history.Remove(newDirectoryPath);
             history.Add(newDirectoryPath);
-            while (history.Count > logCountToKeep)
+            while (history.Count > logCountToKeep + 1)
             {
                 try
                 {

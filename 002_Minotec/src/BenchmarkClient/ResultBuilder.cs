@@ -178,8 +178,14 @@ namespace BenchmarkClient
         private static XElement makeValue(string elementName, string quantity, string unit, string val)
         {
             XElement element = new XElement(elementName, val);
-            if (quantity != null) element.Add(new XAttribute("resultName", quantity));
-            if (unit != null) element.Add(new XAttribute("unit", unit));
+            if (quantity != null)
+            {
+                element.Add(new XAttribute("resultName", quantity));
+            }
+            if (unit != null)
+            {
+                element.Add(new XAttribute("unit", unit));
+            }
             return element;
         }
         private XElement makeQuantity(string shortName, string description)

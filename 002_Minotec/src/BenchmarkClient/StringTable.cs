@@ -1490,7 +1490,7 @@ namespace BenchmarkClient {
         internal static string DecodeAt32862Len20() {
             return Encoding.GetString(Blob, 32862, 20);
         }
-            internal static string DefaultSettingsMarker() {
+        internal static string DefaultSettingsMarker() {
             return Encoding.GetString(Blob, 34848, 4);
         }
         internal static string DefaultSettingsMatchText() {
@@ -1790,5 +1790,5 @@ namespace BenchmarkClient {
         internal static string і() {
             return Encoding.GetString(Blob, 35244, 4);
         }
-}
+    }
 }

@@ -33,8 +33,22 @@ namespace BenchmarkClient
             private set
             {
                 state = value;
-                if (value == WorkloadState.Idle || value == WorkloadState.Exit) idleEvent.Set(); else idleEvent.Reset();
-                if (value == WorkloadState.WorkExtra) workExtraEvent.Set(); else workExtraEvent.Reset();
+                if (value == WorkloadState.Idle || value == WorkloadState.Exit)
+                {
+                    idleEvent.Set();
+                }
+                else
+                {
+                    idleEvent.Reset();
+                }
+                if (value == WorkloadState.WorkExtra)
+                {
+                    workExtraEvent.Set();
+                }
+                else
+                {
+                    workExtraEvent.Reset();
+                }
                 if (StateChanged != null)
                 {
                     StateChanged(this, new WorkloadStateChangedArgs(value));
@@ -132,7 +146,10 @@ namespace BenchmarkClient
                 case WorkloadContentResult.Cancel:
                     return ok + 1;
                 case WorkloadContentResult.BatteryDepleted:
-                    if (ok == WorkloadResponseCode.WorkOK) return WorkloadResponseCode.WorkBatteryDepleted;
+                    if (ok == WorkloadResponseCode.WorkOK)
+                    {
+                        return WorkloadResponseCode.WorkBatteryDepleted;
+                    }
                     break;
             }
             return ok + 2;

@@ -289,6 +289,7 @@ namespace BenchmarkClient
 
             if (startWorkload())
             {
+                sendCommand(StringTable.ReadSegment036() + Process.GetCurrentProcess().Id);
                 State = WorkloadState.Settings;
 
                 SendCommandThreaded(WorkloadState.Settings, StringTable.DecodeAt2620Len16());
@@ -431,7 +432,10 @@ namespace BenchmarkClient
                     resultLines = new System.Text.StringBuilder();
                     break;
                 case WorkloadResponseCode.ResultLine:
-                    if (resultLines != null) resultLines.AppendLine(message);
+                    if (resultLines != null)
+                    {
+                        resultLines.AppendLine(message);
+                    }
                     break;
                 case WorkloadResponseCode.ResultEnd:
                     results = resultLines != null ? resultLines.ToString() : "";

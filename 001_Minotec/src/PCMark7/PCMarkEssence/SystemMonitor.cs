@@ -32,8 +32,8 @@ namespace Minotec.PCMark7.PCMarkEssence
         public int Interval
         {
             get { return m_Interval; }
-            // The interval is read only on the Ready event, so changing it later does not affect a
-            // run already in progress.
+            // The interval is read only on the BeginBenchmark event, so changing it later does not
+            // affect a run already in progress.
             set { m_Interval = value; }
         }
 
@@ -45,7 +45,7 @@ namespace Minotec.PCMark7.PCMarkEssence
             if (args.m_Type == BenchmarkRunEventArgs.Type.BeginBenchmark)
             {
                 // Monitoring is paused before it begins, so nothing is sampled until the first
-                // SetStart.
+                // BeginSetWork.
                 m_SystemInfo.PauseMonitoring(true);
                 m_SystemInfo.BeginMonitoring(m_Interval);
             }

@@ -236,7 +236,7 @@ namespace Minotec.PCMark7.PCMarkEssence
                 m_HasRunCanceled = true;
             }
 
-            // The system manager is created per run on StartBenchmark and released on
+            // The system manager is created per run on BeginBenchmark and released on
             // EndBenchmark; with EnableSystemManager false the field stays null and the
             // EndBenchmark branch does nothing.
             if (args.m_Type == BenchmarkRunEventArgs.Type.BeginBenchmark)
@@ -249,7 +249,7 @@ namespace Minotec.PCMark7.PCMarkEssence
             }
 
             // Subscribers are notified and the error and cancel flags set before the event is
-            // logged, so a handler reading HasRunErred during a Fatal event already sees true.
+            // logged, so a handler reading HasRunErred during an Error event already sees true.
             m_BenchmarkLog.AddRunEvent(args);
 
             // The manager is stopped only after the EndBenchmark event has been logged.
