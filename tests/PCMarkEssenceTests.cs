@@ -44,6 +44,29 @@ namespace Tests
         }
 
         [Fact]
+        public void WebBrowsingWorkloadsFindTheirPagesInTheShippedArchive()
+        {
+            BenchmarkPlanner planner = new BenchmarkPlanner();
+            planner.Platform = PlatformInfo.Platform_Windows7;
+            planner.EnableSuite(BenchmarkSuite.SuiteType.PCMark, true);
+            planner.EnableSuite(BenchmarkSuite.SuiteType.Lightweight, true);
+            planner.EnableSuite(BenchmarkSuite.SuiteType.Entertainment, true);
+
+            Func<XElement, string, string> setting = (workload, name) => workload.Element("settings").Elements("setting").Single(s => s.Element("name").Value == name).Element("value").Value;
+            var browsing = planner.GetDefinition().Descendants("workload").Where(w => setting(w, "binary") == "WebBrowser2.exe").ToList();
+            Assert.Equal(4, browsing.Count);
+            foreach (XElement workload in browsing)
+            {
+                IArchiveReader reader = BenchmarkUtilityFactory.CreateArchiveReader();
+                reader.AddArchiveFile(Path.Combine(PathManager.BaseDataPath(), setting(workload, "archive")));
+                foreach (string page in setting(workload, "pages").Split(';'))
+                {
+                    Assert.NotEmpty(reader.ReadFileBytes(setting(workload, "source") + "\\" + page));
+                }
+            }
+        }
+
+        [Fact]
         public void CustomSuiteSettingThatConflictsWithThePlannerIsRejected()
         {
             BenchmarkPlanner planner = new BenchmarkPlanner();

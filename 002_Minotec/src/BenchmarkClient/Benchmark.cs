@@ -902,8 +902,9 @@ namespace BenchmarkClient
 
         /// <summary>
         /// Adds a workload's results of this repeat under set/runs/run (the workload), as a
-        /// workload element with the repeat's index; without repeat results only the last repeat
-        /// is kept. A workload that was allowed to fail gets its default result instead.
+        /// workload element with the repeat's index, and its primary and secondary results to the
+        /// workload's definition node; without repeat results only the last repeat is kept. A
+        /// workload that was allowed to fail gets its default result instead.
         /// </summary>
         private void AddWorkloadResult(BenchmarkSet set, WorkloadItem workload, int repeat)
         {
@@ -942,6 +943,16 @@ namespace BenchmarkClient
             }
             run.Element("workloads").Add(results);
 
+            // The scores read the results inside the definition's own workload node.
+            if (!m_RunThreadRepeatResults)
+            {
+                workload.m_Node.Elements(StringTable.DecodeAt32156Len28()).Remove();
+                workload.m_Node.Elements(StringTable.DecodeAt30704Len32()).Remove();
+            }
+            workload.m_Node.Add(results.Elements("result").Select(result => new XElement(StringTable.DecodeAt32156Len28(), result.Value, UnitXml(result))),
+                results.Elements("secondaryResults").Elements("secondaryResult").Select(result => new XElement(StringTable.DecodeAt30704Len32(), result.Value,
+                    new XAttribute(StringTable.DecodeAt31594Len16(), (string)result.Attribute("resultName") ?? ""), UnitXml(result))));
+
             XElement primary = results.Element("result");
             RaiseWorkload(BenchmarkRunEventArgs.Type.WorkloadResult, workload, primary != null ? primary.Value + " " + (string)primary.Attribute("unit") : "");
 
@@ -968,6 +979,11 @@ namespace BenchmarkClient
                 m_GeneralResultState.Add(setXml);
             }
             return setXml;
+        }
+
+        private static XAttribute UnitXml(XElement result)
+        {
+            return result.Attribute("unit") == null ? null : new XAttribute(StringTable.DecodeAt21212Len8(), result.Attribute("unit").Value);
         }
 
         private static XElement TimeXml(string name, DateTime? time)
