@@ -60,7 +60,7 @@ namespace BenchmarkClient
                 switch (option)
                 {
                     case "--suite":
-                        if (!Enum.TryParse(value, true, out suite) || !Enum.IsDefined(typeof(BenchmarkSuite.SuiteType), suite) || suite == BenchmarkSuite.SuiteType.Custom)
+                        if (!Enum.TryParse(value, true, out suite) || !Array.Exists(Enum.GetNames(typeof(BenchmarkSuite.SuiteType)), name => string.Equals(name, value, StringComparison.OrdinalIgnoreCase)) || suite == BenchmarkSuite.SuiteType.Custom)
                         {
                             Console.WriteLine("Unknown suite: " + value);
                             return 2;
