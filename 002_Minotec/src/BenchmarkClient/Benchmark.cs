@@ -857,9 +857,9 @@ namespace BenchmarkClient
 
         /// <summary>
         /// Runs one phase of a workload and waits for it to end; a cancel is passed on to the
-        /// workload once. False when the phase did not end with its OK response.
+        /// workload once. A phase that does not end with its OK response fails the workload.
         /// </summary>
-        private bool RunPhase(BenchmarkSet set, WorkloadItem workload, WorkloadCommand command, WorkloadResponseCode ok, StatusCode failStatus, BenchmarkRunEventArgs.Type begin, BenchmarkRunEventArgs.Type end)
+        private void RunPhase(BenchmarkSet set, WorkloadItem workload, WorkloadCommand command, WorkloadResponseCode ok, StatusCode failStatus, BenchmarkRunEventArgs.Type begin, BenchmarkRunEventArgs.Type end)
         {
             RaiseWorkload(begin, workload, "");
             command();
@@ -875,12 +875,10 @@ namespace BenchmarkClient
             RaiseWorkload(end, workload, "");
             string message;
             WorkloadResponseCode code = workload.m_Workload.GetLastError(out message);
-            if (code == ok)
+            if (code != ok)
             {
-                return true;
+                Fail(set, workload, failStatus, message);
             }
-            Fail(set, workload, failStatus, message);
-            return false;
         }
 
         /// <summary>
