@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -120,6 +121,27 @@ namespace Tests
             {
                 Minotec.PCMark7.PCMarkEssence.Properties.Settings.Default.DefaultSavePath = "";
                 Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SystemManagerStartsAndStopsTheHelperBesideTheProgram()
+        {
+            // The program runs from out/bin, where the helper is built, and finds it there.
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.GetFullPath(Path.Combine(PathManager.BaseBinaryPath(), "..", "bin"));
+            try
+            {
+                Stopwatch watch = Stopwatch.StartNew();
+                SystemManager manager = new SystemManager();
+                manager.Start();
+                manager.Stop();
+                // Each command that goes unanswered waits 30 s.
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10), watch.Elapsed.ToString());
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
             }
         }
 
