@@ -589,7 +589,7 @@ namespace BenchmarkClient
                     set.m_Node = setNode;
                     set.m_XName = setNode.Element("name");
                     set.m_Name = set.m_XName.Value;
-                    set.m_Settings = new XElement("settings", setNode.Element("settings") != null ? setNode.Element("settings").Elements() : null, benchmarkSettings.Elements());
+                    set.m_Settings = new XElement("settings", setNode.Elements("settings").Elements(), benchmarkSettings.Elements());
                     XmlSettingsParser setSettings = NewSettingsParser(set.m_Settings);
                     set.m_Enabled = setSettings.GetBoolValue("enabled", true);
                     set.m_PreWorkSleep = (int)setSettings.GetLongValue("pre_work_sleep", 0);
@@ -609,7 +609,7 @@ namespace BenchmarkClient
                         workload.m_Node = workloadNode;
                         workload.m_XName = workloadNode.Element("name");
                         workload.m_Name = workload.m_XName.Value;
-                        workload.m_Settings = new XElement("settings", workloadNode.Element("settings") != null ? workloadNode.Element("settings").Elements() : null, set.m_Settings.Elements());
+                        workload.m_Settings = new XElement("settings", workloadNode.Elements("settings").Elements(), set.m_Settings.Elements());
                         XmlSettingsParser workloadSettings = NewSettingsParser(workload.m_Settings);
                         workload.m_Enabled = workloadSettings.GetBoolValue("enabled", true);
                         workload.m_StayAlive = workloadSettings.GetBoolValue("stay_alive", false);
