@@ -42,6 +42,20 @@ namespace Tests
             Assert.Equal("windows7", setting("platform"));
             Assert.Equal(planner.BenchmarkRunId, setting("benchmark_run_id"));
             Assert.False(planner.DefaultSettings);
+
+            // Clear puts every setting back, so a cleared planner writes what a new one writes.
+            planner.Runtime = 1;
+            planner.PreWorkSleep = 1;
+            planner.EnableStorageMarker = true;
+            planner.EnableHardwareMfts = false;
+            planner.Clear();
+            Assert.True(planner.DefaultSettings);
+            planner.Platform = PlatformInfo.Platform_Windows7;
+            definition = planner.GetDefinition();
+            Assert.Equal("15000", setting("runtime"));
+            Assert.Equal("5000", setting("pre_work_sleep"));
+            Assert.Equal("0", setting(Minotec.PCMark7.PCMarkEssence.SettingName.EnableStorageMarker));
+            Assert.Equal("1", setting(Minotec.PCMark7.PCMarkEssence.SettingName.EnableHardwareMFTs));
         }
 
         [Fact]

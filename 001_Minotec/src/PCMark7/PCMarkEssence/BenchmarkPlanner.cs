@@ -105,6 +105,8 @@ namespace Minotec.PCMark7.PCMarkEssence
 
             m_EnableDump = DefaultEnableDump;
             m_LeaveTempFiles = DefaultLeaveTempFiles;
+            m_EnableStorageMarker = DefaultEnableStorageMarker;
+            m_EnableHardwareMfts = DefaultEnableHardwareMfts;
             m_Platform = DefaultPlatform;
 
             m_SecondaryStoragePath = DefaultSecondaryStoragePath;
@@ -125,6 +127,8 @@ namespace Minotec.PCMark7.PCMarkEssence
             m_WindowXSize = DefaultWindowXSize;
             m_WindowYSize = DefaultWindowYSize;
             m_WindowLock = DefaultWindowLock;
+            m_PreWorkSleep = DefaultPreWorkSleep;
+            m_Runtime = DefaultRuntime;
             m_DefaultSettings = true;
             m_BenchmarkRunId = null;
             m_VerboseLog = DefaultVerboseLog;

@@ -62,15 +62,15 @@ namespace Minotec.PCMark7.PCMarkEssence
 
             ObjectQuery mObjectQuery = new ObjectQuery("select OSArchitecture from Win32_OperatingSystem");
 
-            ManagementObjectSearcher mObjSearcher = new ManagementObjectSearcher(mMs, mObjectQuery);
-
-            ManagementObjectCollection osList = mObjSearcher.Get();
-
-            foreach (ManagementObject mObject in osList)
+            using (ManagementObjectSearcher mObjSearcher = new ManagementObjectSearcher(mMs, mObjectQuery))
+            using (ManagementObjectCollection osList = mObjSearcher.Get())
             {
-                if (mObject["OSArchitecture"].ToString() == "64-bit")
+                foreach (ManagementObject mObject in osList)
                 {
-                    return true;
+                    if (mObject["OSArchitecture"].ToString() == "64-bit")
+                    {
+                        return true;
+                    }
                 }
             }
 

@@ -39,6 +39,7 @@ namespace Minotec.PCMark7.PCMarkEssence
         {
             WriteCommand("restore");
             WriteCommand("exit");
+            m_Process.Dispose();
         }
 
         public void CleanUp()
@@ -109,6 +110,7 @@ namespace Minotec.PCMark7.PCMarkEssence
                 // Output events fire only after this call. Without it, every command would wait
                 // the full 30 s.
                 m_Process.BeginOutputReadLine();
+                m_Process.BeginErrorReadLine();
             }
         }
     }
