@@ -262,6 +262,7 @@ namespace BenchmarkClient
 
                         if ((details & ResultExporterDetailLevel.BenchmarkInfo) != 0)
                         {
+                            appInfoBuilder.SetBenchmarkXml(result);
                             DateTime? benchmarkFinishTime = appInfoBuilder.GetTimeInfo(ApplicationInfoName.BenchmarkFinishTime);
                             if (benchmarkFinishTime != null)
                             {

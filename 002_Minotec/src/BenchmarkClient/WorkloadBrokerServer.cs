@@ -106,20 +106,27 @@ namespace BenchmarkClient
 
                     string l;
 
-                    // Collects prefixed lines until the first line without the prefix. End of
-                    // input here returns null and makes StartsWith throw.
-                    while (((l = readLine()).StartsWith(StringTable.ReadSegment032()) == true))
+                    // Collects prefixed lines until the first line without the prefix or the end
+                    // of input; the next read then ends the loop.
+                    while (((l = readLine()) != null && l.StartsWith(StringTable.ReadSegment032()) == true))
                     {
                         builder.AppendLine(l.Substring(StringTable.ReadSegment032().Length));
                     }
 
                     // Settings are applied only when the block ends with the expected terminator.
-                    // OK is sent before they are applied, so a parse failure in Settings throws
-                    // after success has been reported.
-                    if (l.StartsWith(StringTable.ReadSegment033()) == true)
+                    // OK is sent once they are applied; settings that fail to apply are reported
+                    // as an error.
+                    if (l != null && l.StartsWith(StringTable.ReadSegment033()) == true)
                     {
-                        respond(WorkloadResponseCode.SettingsOK, StringTable.ReadSegment034());
-                        this.workload.Settings = builder.ToString();
+                        try
+                        {
+                            this.workload.Settings = builder.ToString();
+                            respond(WorkloadResponseCode.SettingsOK, StringTable.ReadSegment034());
+                        }
+                        catch (Exception)
+                        {
+                            respond(WorkloadResponseCode.SettingsError, StringTable.ReadSegment035());
+                        }
                     }
                     else
                     {

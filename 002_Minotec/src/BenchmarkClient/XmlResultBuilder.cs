@@ -96,6 +96,7 @@ namespace BenchmarkClient
             XElement newResult = CreateResult(name, status);
 
             XElement valueElement = new XElement(XName.Get(StringTable.DecodeAt22696Len10()));
+            valueElement.Add(new XAttribute(XName.Get(StringTable.DecodeAt21212Len8()), unit));
             // The long is written with its default ToString, which uses the current culture. The
             // double overloads go through ResultValueConversion instead.
             valueElement.Value = value.ToString();
@@ -163,6 +164,7 @@ namespace BenchmarkClient
             XElement newResult = CreateResult(name, status);
 
             XElement valueElement = new XElement(XName.Get(StringTable.DecodeAt22696Len10()));
+            valueElement.Add(new XAttribute(XName.Get(StringTable.DecodeAt21212Len8()), unit));
             valueElement.Value = value.ToString();
             newResult.Add(valueElement);
 
@@ -629,10 +631,10 @@ namespace BenchmarkClient
                     {
                         value = taffy2Res.Element(StringTable.DecodeAt22696Len10()).Value;
                     }
-                    // The unit is read from an attribute of the result element itself.
-                    if (taffy2Res.Attribute(StringTable.DecodeAt21212Len8()) != null)
+                    // The unit is read from an attribute of the value element, where AddResult writes it.
+                    if (taffy2Res.Element(StringTable.DecodeAt22696Len10()) != null && taffy2Res.Element(StringTable.DecodeAt22696Len10()).Attribute(StringTable.DecodeAt21212Len8()) != null)
                     {
-                        unit = taffy2Res.Attribute(StringTable.DecodeAt21212Len8()).Value;
+                        unit = taffy2Res.Element(StringTable.DecodeAt22696Len10()).Attribute(StringTable.DecodeAt21212Len8()).Value;
                     }
                     if (taffy2Res.Element(StringTable.ReadSegment065()) != null)
                     {

@@ -27,15 +27,15 @@ namespace BenchmarkClient
 
         public ArchiveFile(string archiveName)
         {
-            // The stream stays open for the lifetime of the object, because ExtractFile and
-            // ReadFileBytes seek back into it on every call.
+            // The stream stays open until Close, because ExtractFile and ReadFileBytes seek back
+            // into it on every call.
             m_ArchiveFile = File.OpenRead(archiveName);
             uint headerIdentifier = ReadUInt32();
             // The header is checked before anything else is read, so a file with any other
             // identifier is rejected before the table is parsed.
-            if (headerIdentifier != m_HeaderIdentifier) throw new Exception(StringTable.ReadSegment200());
+            if (headerIdentifier != m_HeaderIdentifier) { m_ArchiveFile.Close(); throw new Exception(StringTable.ReadSegment200()); }
             uint version = ReadUInt32();
-            if (version != m_Version) throw new Exception(StringTable.ReadSegment201());
+            if (version != m_Version) { m_ArchiveFile.Close(); throw new Exception(StringTable.ReadSegment201()); }
             m_FileCount = ReadFileCount();
             m_FileInfoList = new List<ArchiveEntry>();
             // Offsets are first counted from the end of the table, because where the table ends is
@@ -62,6 +62,11 @@ namespace BenchmarkClient
             {
                 fileInfo.m_Position += offset;
             }
+        }
+
+        public void Close()
+        {
+            m_ArchiveFile.Close();
         }
 
         public IEnumerable<ArchiveEntry> EnumFileInfos()
@@ -94,14 +99,20 @@ namespace BenchmarkClient
             // Data is copied in 512000-byte chunks, so a large entry never needs a buffer the size
             // of the whole file.
             byte[] buffer = new byte[512000];
-            while (leftToRead > 0)
+            try
             {
-                int toRead = leftToRead > 512000 ? 512000 : (int)leftToRead;
-                ReadBytes(buffer, toRead);
-                extractedFile.Write(buffer, 0, toRead);
-                leftToRead -= toRead;
+                while (leftToRead > 0)
+                {
+                    int toRead = leftToRead > 512000 ? 512000 : (int)leftToRead;
+                    ReadBytes(buffer, toRead);
+                    extractedFile.Write(buffer, 0, toRead);
+                    leftToRead -= toRead;
+                }
             }
-            extractedFile.Close();
+            finally
+            {
+                extractedFile.Close();
+            }
             return filename;
         }
 
@@ -181,6 +192,7 @@ namespace BenchmarkClient
         
         public void AddArchiveFile(string archiveName)
         {
+            if (m_Archive != null) m_Archive.Close();
             m_Archive = new ArchiveFile(archiveName);
         }
         

@@ -430,10 +430,12 @@ namespace Minotec.PCMark7.PCMarkEssence
         {
             // With shell execute the file opens in whatever program is associated with its type,
             // such as a browser for xml.
-            var browserProcess = new System.Diagnostics.Process();
-            browserProcess.StartInfo.UseShellExecute = true;
-            browserProcess.StartInfo.FileName = fileName;
-            browserProcess.Start();
+            using (var browserProcess = new System.Diagnostics.Process())
+            {
+                browserProcess.StartInfo.UseShellExecute = true;
+                browserProcess.StartInfo.FileName = fileName;
+                browserProcess.Start();
+            }
         }
 
         public void ViewRawResult()

@@ -111,6 +111,8 @@ namespace Minotec.PCMark7.PCMarkEssence
 
             m_EnableDump = false;
             m_LeaveTempFiles = false;
+            m_EnableStorageMarker = DefaultEnableStorageMarker;
+            m_EnableHardwareMfts = DefaultEnableHardwareMfts;
             m_Platform = StringTable.DecodeAt22874Len8();
             m_SecondaryStoragePath = DefaultSecondaryStoragePath;
             m_StorageTech = StringTable.DecodeAt23814Len18();
@@ -129,6 +131,8 @@ namespace Minotec.PCMark7.PCMarkEssence
             m_WindowXSize = DefaultWindowXSize;
             m_WindowYSize = DefaultWindowYSize;
             m_WindowLock = DefaultWindowLock;
+            m_PreWorkSleep = DefaultPreWorkSleep;
+            m_Runtime = DefaultRuntime;
 
             m_bDefaultSettings = true;
             m_BenchmarkRunId = null;

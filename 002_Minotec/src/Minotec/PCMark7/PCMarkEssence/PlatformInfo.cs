@@ -49,11 +49,12 @@ namespace Minotec.PCMark7.PCMarkEssence {
             ConnectionOptions options = new ConnectionOptions();
             ManagementScope scope = new ManagementScope(StringTable.DecodeAt29680Len22(), options);
             ObjectQuery query = new ObjectQuery(StringTable.DecodeAt29376Len96());
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query);
-            ManagementObjectCollection results = searcher.Get();
-            foreach (ManagementObject item in results) {
-                if (item[StringTable.DecodeAt27716Len28()].ToString() == StringTable.DecodeAt27258Len12()) {
-                    return true;
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query))
+            using (ManagementObjectCollection results = searcher.Get()) {
+                foreach (ManagementObject item in results) {
+                    if (item[StringTable.DecodeAt27716Len28()].ToString() == StringTable.DecodeAt27258Len12()) {
+                        return true;
+                    }
                 }
             }
             return false;

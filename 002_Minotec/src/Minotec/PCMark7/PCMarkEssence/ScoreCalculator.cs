@@ -590,7 +590,7 @@ namespace Minotec.PCMark7.PCMarkEssence
 
             XElement resultSets = new XElement(StringTable.DecodeAt16448Len8());
 
-            AddPrimaryResultSet(StringTable.WorkloadName03(), StringTable.WorkloadName03(), primaryResults, primaryErrorResults, resultSets);
+            AddPrimaryResultSet(StringTable.WorkloadName01(), StringTable.WorkloadName03(), primaryResults, primaryErrorResults, resultSets);
             AddPrimaryResultSet(StringTable.WorkloadName25(), StringTable.WorkloadName25(), primaryResults, primaryErrorResults, resultSets);
             AddPrimaryResultSet(StringTable.WorkloadName06(), StringTable.WorkloadName06(), primaryResults, primaryErrorResults, resultSets);
 

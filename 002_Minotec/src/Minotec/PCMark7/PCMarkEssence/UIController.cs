@@ -536,10 +536,12 @@ namespace Minotec.PCMark7.PCMarkEssence
         /// <param name="fileName">fileName to view/edit</param>
         public void OpenFileShellExecute(string fileName)
         {
-            Process p = new Process();
-            p.StartInfo.UseShellExecute = true;
-            p.StartInfo.FileName = fileName;
-            p.Start();
+            using (Process p = new Process())
+            {
+                p.StartInfo.UseShellExecute = true;
+                p.StartInfo.FileName = fileName;
+                p.Start();
+            }
         }
         /// <summary>
         /// Views the raw xml result, mostly intended for debugging.
