@@ -19,6 +19,9 @@ class data_sequence : IDisposable
       NativeMethods.CryptReleaseContext(m_csp,0);
     }
     NativeMethods.free(m_data);
+    // Cleared so that a second clean-up releases and frees nothing.
+    m_csp = 0;
+    m_data = null;
   }
 
   public unsafe void* data() { return m_data; }

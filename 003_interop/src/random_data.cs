@@ -36,6 +36,9 @@ internal class random_data : IDisposable
             if (tempVar != 0)
                 Module1.CryptReleaseContext(tempVar, 0);
             Module1.free(m_data);
+            // Cleared so that a second Dispose releases and frees nothing.
+            m_csp = 0;
+            m_data = null;
         }
     }
 

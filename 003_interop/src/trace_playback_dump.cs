@@ -47,153 +47,158 @@ class trace_playback_dump
   {
     StreamWriter file = File.CreateText(filename);
 
-    file.WriteLine("<trace_playback>");
-
+    try
     {
-      file.WriteLine("<ops>");
+      file.WriteLine("<trace_playback>");
+
+      {
+        file.WriteLine("<ops>");
     
-      int i = m_ops.Count;
+        int i = m_ops.Count;
       
 
-      // Reads and writes are tracked separately, so a read counts as sequential only against the
-      // previous read, however many writes or flushes come between.
-      operation prev_read = null;
-      operation prev_write = null;
-      uint op;
-      for(int j=0;j<i;++j)
-      {
+        // Reads and writes are tracked separately, so a read counts as sequential only against the
+        // previous read, however many writes or flushes come between.
+        operation prev_read = null;
+        operation prev_write = null;
+        uint op;
+        for(int j=0;j<i;++j)
+        {
         
     
-        operation cur = m_ops[j];
+          operation cur = m_ops[j];
 
-        bool sequential = false;
+          bool sequential = false;
 
-        if(cur.op_type == tracesd2alone_eOperationType.READ)
-        {
-          if(prev_read != null)
+          if(cur.op_type == tracesd2alone_eOperationType.READ)
           {
-            // Sequential means this op starts exactly where the previous one of the same kind
-            // ended: a read at byte 4096 after one at 0 of size 4096. The first read and first
-            // write are never sequential, and the sum wraps as uint.
-            sequential = (cur.block == prev_read.block + prev_read.size) ? true : false;
+            if(prev_read != null)
+            {
+              // Sequential means this op starts exactly where the previous one of the same kind
+              // ended: a read at byte 4096 after one at 0 of size 4096. The first read and first
+              // write are never sequential, and the sum wraps as uint.
+              sequential = (cur.block == prev_read.block + prev_read.size) ? true : false;
+            }
+            prev_read = cur;
           }
-          prev_read = cur;
-        }
-        else if(cur.op_type == tracesd2alone_eOperationType.WRITE)
-        {
-          if(prev_write != null)
+          else if(cur.op_type == tracesd2alone_eOperationType.WRITE)
           {
-            sequential = (cur.block == prev_write.block + prev_write.size) ? true : false;
+            if(prev_write != null)
+            {
+              sequential = (cur.block == prev_write.block + prev_write.size) ? true : false;
+            }
+            prev_write = cur;
           }
-          prev_write = cur;
-        }
 
 
-        file.WriteLine("<op>");
+          file.WriteLine("<op>");
         
-        file.WriteLine("<type>");
-        {
-          switch(cur.op_type)
+          file.WriteLine("<type>");
           {
-            case tracesd2alone_eOperationType.READ:
-              file.WriteLine("read");
-              break;
-            case tracesd2alone_eOperationType.WRITE:
-              file.WriteLine("write");
-              break;
-            case tracesd2alone_eOperationType.FLUSH:
-              file.WriteLine("flush");
-              break;
-            // A completion record is labelled by the request type it finishes; an unknown
-            // ref_op_type leaves just "done " with a trailing space.
-            case tracesd2alone_eOperationType.DONE:
-              {
-                string output = "done ";
-                switch(cur.ref_op_type)
+            switch(cur.op_type)
+            {
+              case tracesd2alone_eOperationType.READ:
+                file.WriteLine("read");
+                break;
+              case tracesd2alone_eOperationType.WRITE:
+                file.WriteLine("write");
+                break;
+              case tracesd2alone_eOperationType.FLUSH:
+                file.WriteLine("flush");
+                break;
+              // A completion record is labelled by the request type it finishes; an unknown
+              // ref_op_type leaves just "done " with a trailing space.
+              case tracesd2alone_eOperationType.DONE:
                 {
-                  case tracesd2alone_eOperationType.READ:
-                    output += "read";
-                    break;
-                  case tracesd2alone_eOperationType.WRITE:
-                    output += "write";
-                    break;
-                  case tracesd2alone_eOperationType.FLUSH:
-                    output += "flush";
-                    break;
+                  string output = "done ";
+                  switch(cur.ref_op_type)
+                  {
+                    case tracesd2alone_eOperationType.READ:
+                      output += "read";
+                      break;
+                    case tracesd2alone_eOperationType.WRITE:
+                      output += "write";
+                      break;
+                    case tracesd2alone_eOperationType.FLUSH:
+                      output += "flush";
+                      break;
+                  }
+
+                  file.WriteLine(output);
                 }
+                break;
 
-                file.WriteLine(output);
-              }
-              break;
-
-            // Unrecognised op types are written as their raw number.
-            default:
-              file.WriteLine(cur.op_type.ToString());
-              break;
+              // Unrecognised op types are written as their raw number.
+              default:
+                file.WriteLine(cur.op_type.ToString());
+                break;
+            }
           }
-        }
-        file.WriteLine("</type>");
+          file.WriteLine("</type>");
 
-        file.WriteLine("<block>");
-        {
-          op = cur.block;
-          file.WriteLine(op.ToString());
-        }
-        file.WriteLine("</block>");
-
-        file.WriteLine("<size>");
-        {
-          op = cur.size;
-          file.WriteLine(op.ToString());
-        }
-        file.WriteLine("</size>");
-
-        file.WriteLine("<elapsed>");
-        {
-          op = cur.elapsed;
-          file.WriteLine(op.ToString());
-        }
-        file.WriteLine("</elapsed>");
-
-        file.WriteLine("<queue>");
-        {
-          op = cur.queue;
-          file.WriteLine(op.ToString());
-        }
-        file.WriteLine("</queue>");
-
-        file.WriteLine("<sequential>");
-        {
-          string output;
-          if(sequential == true)
+          file.WriteLine("<block>");
           {
-            output = "1";
+            op = cur.block;
+            file.WriteLine(op.ToString());
           }
-          else
+          file.WriteLine("</block>");
+
+          file.WriteLine("<size>");
           {
-            output = "0";
+            op = cur.size;
+            file.WriteLine(op.ToString());
           }
-          file.WriteLine(output);
-        }
-        file.WriteLine("</sequential>");
+          file.WriteLine("</size>");
 
-        file.WriteLine("<timestamp>");
-        {
-          op = cur.timestamp;
-          file.WriteLine(op.ToString());
-        }
-        file.WriteLine("</timestamp>");
+          file.WriteLine("<elapsed>");
+          {
+            op = cur.elapsed;
+            file.WriteLine(op.ToString());
+          }
+          file.WriteLine("</elapsed>");
 
-        file.WriteLine("</op>");
+          file.WriteLine("<queue>");
+          {
+            op = cur.queue;
+            file.WriteLine(op.ToString());
+          }
+          file.WriteLine("</queue>");
+
+          file.WriteLine("<sequential>");
+          {
+            string output;
+            if(sequential == true)
+            {
+              output = "1";
+            }
+            else
+            {
+              output = "0";
+            }
+            file.WriteLine(output);
+          }
+          file.WriteLine("</sequential>");
+
+          file.WriteLine("<timestamp>");
+          {
+            op = cur.timestamp;
+            file.WriteLine(op.ToString());
+          }
+          file.WriteLine("</timestamp>");
+
+          file.WriteLine("</op>");
+        }
+
+        file.WriteLine("</ops>");
       }
 
-      file.WriteLine("</ops>");
+      file.WriteLine("</trace_playback>");
     }
-
-    file.WriteLine("</trace_playback>");
-
-    // The writer is only closed on normal return; an exception while writing leaves the file open.
-    file.Close();
+    finally
+    {
+      // The writer is closed also when a write throws.
+      file.Close();
+    }
   }
 
   public void clear()
