@@ -72,7 +72,7 @@ namespace WebBrowser2
             ti.UpdateLayout();
         }
 
-        public void NavigateTabs(string[] pages)
+        public bool NavigateTabs(string[] pages)
         {
             EventWaitHandle[] completionEvents = new EventWaitHandle[pages.Count()];
 
@@ -90,8 +90,8 @@ namespace WebBrowser2
                 }
             });
 
-            // Wait for a maximum of 60 seconds to complete loading all pages
-            WaitHandle.WaitAll(completionEvents, 60000);
+            // Wait for a maximum of 60 seconds to complete loading all pages; false when they did not
+            return WaitHandle.WaitAll(completionEvents, 60000);
         }
 
         public void PrepareWindow(double left, double top, double width, double height, string title, bool windowLock)

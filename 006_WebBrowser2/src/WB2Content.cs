@@ -138,7 +138,7 @@ namespace WebBrowser2
                 framecounter++;
 
                 // Load pages
-                m_Window.NavigateTabs(m_Pages);
+                bool loaded = m_Window.NavigateTabs(m_Pages);
 
                 // Score formula: useful tasks / second
                 long elapsed = m_Timer.Elapsed();
@@ -147,6 +147,13 @@ namespace WebBrowser2
                 // counted as a pass.
                 if (m_Finish || m_Cancel)
                 {
+                    break;
+                }
+
+                if (!loaded)
+                {
+                    m_ResultBuilder.Log("Error: pages not loaded");
+                    ok = false;
                     break;
                 }
 
