@@ -13,7 +13,7 @@ namespace WebBrowser2
     /// </summary>
     public partial class MainWindow : Window
     {
-        double m_PreparedLeft, m_Preparedtop, m_Preparedwidth, m_Preparedheight;
+        double m_PreparedLeft, m_PreparedTop, m_PreparedWidth, m_PreparedHeight;
         bool m_PreparedLock;
 
         delegate void SimpleDelegate();
@@ -110,9 +110,9 @@ namespace WebBrowser2
                 // Stores values read back after assignment so later comparisons use what WPF
                 // actually applied.
                 m_PreparedLeft = this.Left;
-                m_Preparedtop = this.Top;
-                m_Preparedwidth = this.Width;
-                m_Preparedheight = this.Height;
+                m_PreparedTop = this.Top;
+                m_PreparedWidth = this.Width;
+                m_PreparedHeight = this.Height;
                 m_PreparedLock = windowLock;
             });
         }
@@ -123,9 +123,9 @@ namespace WebBrowser2
             this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, (SimpleDelegate)delegate()
             {
                 samePosition = (this.Left == m_PreparedLeft &&
-                    this.Top == m_Preparedtop &&
-                    this.Width == m_Preparedwidth &&
-                    this.Height == m_Preparedheight);
+                    this.Top == m_PreparedTop &&
+                    this.Width == m_PreparedWidth &&
+                    this.Height == m_PreparedHeight);
             });
             // Without a lock, moving or resizing the window is never reported.
             return (m_PreparedLock && !samePosition);

@@ -83,17 +83,17 @@ namespace WebBrowser2
 
             m_Window.PrepareWindow(window_x_position, window_y_position, window_x_size, window_y_size, window_title, window_lock);
 
-            string datafilefilename = m_SettingsParser.GetDataFilePath("archive");
+            string datafilename = m_SettingsParser.GetDataFilePath("archive");
             m_LeaveFiles = m_SettingsParser.GetBoolValue("leave_temp_files", false);
 
             // Checks
-            if (datafilefilename == "")
+            if (datafilename == "")
             {
                 return WorkloadContentResult.Error;
             }
 
             m_ArchiveReader = BenchmarkUtilityFactory.CreateArchiveReader();
-            m_ArchiveReader.AddArchiveFile(datafilefilename);
+            m_ArchiveReader.AddArchiveFile(datafilename);
             // Source directory that contains the pages to be loaded
             m_SourceDirectory = m_SettingsParser.GetArchiveFilePath("source");
             string uniqueTempDir = m_SettingsParser.GetUniqueTempFilePath("");
