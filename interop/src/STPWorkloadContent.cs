@@ -6,7 +6,7 @@ public partial class STPWorkloadContent : IWorkloadContent, IDisposable
   /// <summary>
   /// These offsets describe the layout of the native STPData block: a trace count at byte 4 and
   /// fixed 6664-byte trace entries whose buffer pointer sits 1332 bytes in, so trace t's pointer is
-  /// at 4 + ... no, at t*6664 + 1332. They must match the native structure exactly.
+  /// at t*6664 + 1332. They must match the native structure exactly.
   /// </summary>
   private const int TRACE_COUNT_OFFSET = 4;
   private const int TRACE_ENTRY_SIZE = 6664;

@@ -9,10 +9,9 @@ internal class random_data : IDisposable
 
     unsafe void ReleaseResources()
     {
-        uint tempVar = m_csp;
-        if (tempVar != 0)
-            Module1.CryptReleaseContext(tempVar, 0);
-        Module1.free(m_data);
+        if (m_csp != 0)
+            NativeMethods.CryptReleaseContext(m_csp, 0);
+        NativeMethods.free(m_data);
     }
 
     public unsafe void *data()
@@ -24,18 +23,17 @@ internal class random_data : IDisposable
     {
         // Overwrites only the first count bytes, which must fit within the buffer's allocated
         // size.
-        Module1.CryptGenRandom(m_csp, count, m_data);
+        NativeMethods.CryptGenRandom(m_csp, count, m_data);
     }
 
     protected unsafe virtual void Dispose(bool disposing)
     {
         if (disposing)
         {
-            uint tempVar = m_csp;
             // A zero handle means no provider context is held, so release is skipped.
-            if (tempVar != 0)
-                Module1.CryptReleaseContext(tempVar, 0);
-            Module1.free(m_data);
+            if (m_csp != 0)
+                NativeMethods.CryptReleaseContext(m_csp, 0);
+            NativeMethods.free(m_data);
             // Cleared so that a second Dispose releases and frees nothing.
             m_csp = 0;
             m_data = null;

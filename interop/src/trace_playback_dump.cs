@@ -53,19 +53,13 @@ class trace_playback_dump
 
       {
         file.WriteLine("<ops>");
-    
-        int i = m_ops.Count;
-      
 
         // Reads and writes are tracked separately, so a read counts as sequential only against the
         // previous read, however many writes or flushes come between.
         operation prev_read = null;
         operation prev_write = null;
-        uint op;
-        for(int j=0;j<i;++j)
+        for(int j=0;j<m_ops.Count;++j)
         {
-        
-    
           operation cur = m_ops[j];
 
           bool sequential = false;
@@ -77,7 +71,7 @@ class trace_playback_dump
               // Sequential means this op starts exactly where the previous one of the same kind
               // ended: a read at byte 4096 after one at 0 of size 4096. The first read and first
               // write are never sequential, and the sum wraps as uint.
-              sequential = (cur.block == prev_read.block + prev_read.size) ? true : false;
+              sequential = (cur.block == prev_read.block + prev_read.size);
             }
             prev_read = cur;
           }
@@ -85,7 +79,7 @@ class trace_playback_dump
           {
             if(prev_write != null)
             {
-              sequential = (cur.block == prev_write.block + prev_write.size) ? true : false;
+              sequential = (cur.block == prev_write.block + prev_write.size);
             }
             prev_write = cur;
           }
@@ -138,36 +132,32 @@ class trace_playback_dump
 
           file.WriteLine("<block>");
           {
-            op = cur.block;
-            file.WriteLine(op.ToString());
+            file.WriteLine(cur.block.ToString());
           }
           file.WriteLine("</block>");
 
           file.WriteLine("<size>");
           {
-            op = cur.size;
-            file.WriteLine(op.ToString());
+            file.WriteLine(cur.size.ToString());
           }
           file.WriteLine("</size>");
 
           file.WriteLine("<elapsed>");
           {
-            op = cur.elapsed;
-            file.WriteLine(op.ToString());
+            file.WriteLine(cur.elapsed.ToString());
           }
           file.WriteLine("</elapsed>");
 
           file.WriteLine("<queue>");
           {
-            op = cur.queue;
-            file.WriteLine(op.ToString());
+            file.WriteLine(cur.queue.ToString());
           }
           file.WriteLine("</queue>");
 
           file.WriteLine("<sequential>");
           {
             string output;
-            if(sequential == true)
+            if(sequential)
             {
               output = "1";
             }
@@ -181,8 +171,7 @@ class trace_playback_dump
 
           file.WriteLine("<timestamp>");
           {
-            op = cur.timestamp;
-            file.WriteLine(op.ToString());
+            file.WriteLine(cur.timestamp.ToString());
           }
           file.WriteLine("</timestamp>");
 

@@ -86,8 +86,7 @@ internal class HGlobalStringHandle : msclr.interop.context_node_base, IDisposabl
     /// </summary>
     public unsafe HGlobalStringHandle( char** _to_object, string _from_object )
     {
-        IntPtr ptr = Marshal.StringToHGlobalUni( _from_object );
-        _ip = ptr;
+        _ip = Marshal.StringToHGlobalUni( _from_object );
 
         *_to_object = (char*)_ip.ToPointer();
     }
