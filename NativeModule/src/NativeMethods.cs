@@ -1,4 +1,4 @@
-internal partial class Module1 {
+internal partial class NativeMethods {
   internal static unsafe void ReleaseVector(std.bgh* self) {
     ied(self);
   }
