@@ -11,7 +11,7 @@ internal partial class NativeMethods {
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static unsafe bool IteratorNotEqual(std.bhn* self, std.bhn* _Right) {
-    return (byte)((byte)(*(long*)self == *(long*)_Right ? 1 : 0) == 0 ? 1 : 0) != 0;
+    return *(long*)self != *(long*)_Right;
   }
   internal static unsafe std.rc* AllocatorSelf(std.rc* self) {
     return self;
@@ -40,7 +40,7 @@ internal partial class NativeMethods {
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static unsafe bool IteratorEqual(std.bhn* self, std.bhn* _Right) {
-    return (byte)(*(long*)self == *(long*)_Right ? 1 : 0) != 0;
+    return *(long*)self == *(long*)_Right;
   }
   internal static unsafe std.bhm* ConstIteratorInit(std.bhm* self, std.pu* _Parg, std._Container_base0* _Pvector) {
     *(long*)self = (long)_Parg;
@@ -186,13 +186,9 @@ internal partial class NativeMethods {
   /// Command 3 is passed on as 11. Every other command goes to the base handler unchanged.
   /// </summary>
   internal static unsafe void AppWinHelp(CWordPadApp* self, uint dwData, uint nCmd) {
-    uint nCmd2;
-    if (nCmd != 3U) {
-      nCmd2 = nCmd;
-    } else {
-      nCmd2 = 11U;
+    if (nCmd == 3U) {
+      nCmd = 11U;
     }
-    nCmd = nCmd2;
     jir((CWinApp*)self, dwData, nCmd);
   }
   internal static unsafe sbyte* GetBuffer(ATL.bla* self) {
@@ -270,13 +266,11 @@ internal partial class NativeMethods {
     CWordPadCntrItem* result;
     try {
       if (ptr == null) {
-        CWordPadCntrItem* ptr2 = null;
+        result = null;
         flag = true;
-        result = ptr2;
       } else {
-        CWordPadCntrItem* ptr2 = ggj(ptr, preo, self);
+        result = ggj(ptr, preo, self);
         flag = true;
-        result = ptr2;
       }
     } finally {
       if (!flag) {
@@ -295,13 +289,11 @@ internal partial class NativeMethods {
     CEmbeddedItem* result;
     try {
       if (ptr == null) {
-        CEmbeddedItem* ptr2 = null;
+        result = null;
         flag = true;
-        result = ptr2;
       } else {
-        CEmbeddedItem* ptr2 = hys(ptr, self, 0, -1);
+        result = hys(ptr, self, 0, -1);
         flag = true;
-        result = ptr2;
       }
     } finally {
       if (!flag) {
@@ -316,13 +308,9 @@ internal partial class NativeMethods {
   /// </summary>
   internal static unsafe int DocumentOnCmdMsg(CWordPadDoc* self, uint nID, int nCode, void* pExtra, AFX_CMDHANDLERINFO* pHandlerInfo) {
     if (nCode == 0) {
-      uint nID2;
-      if (nID != 32811U) {
-        nID2 = nID;
-      } else {
-        nID2 = 57872U;
+      if (nID == 32811U) {
+        nID = 57872U;
       }
-      nID = nID2;
     }
     return jjo((COleDocument*)self, nID, nCode, pExtra, pHandlerInfo);
   }
@@ -366,19 +354,17 @@ internal partial class NativeMethods {
   /// Same pattern, with 1040 bytes for the view.
   /// </summary>
   internal static unsafe CObject* CreateView() {
-    ulong __n = 1040UL;
-    CWordPadView* ptr = (CWordPadView*)@new(__n);
+    ulong size = 1040UL;
+    CWordPadView* ptr = (CWordPadView*)@new(size);
     bool flag = false;
     CWordPadView* result;
     try {
       if (ptr == null) {
-        CWordPadView* ptr2 = null;
+        result = null;
         flag = true;
-        result = ptr2;
       } else {
-        CWordPadView* ptr2 = isx(ptr);
+        result = isx(ptr);
         flag = true;
-        result = ptr2;
       }
     } finally {
       if (!flag) {
@@ -458,7 +444,7 @@ internal partial class NativeMethods {
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static unsafe bool IntEquals(int* _Left, int* _Right) {
-    return (byte)(*_Left == *_Right ? 1 : 0) != 0;
+    return *_Left == *_Right;
   }
   internal static int InvalidIndex() {
     return -1;
@@ -491,7 +477,7 @@ internal partial class NativeMethods {
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static unsafe bool ListIteratorNotEqual(std.bqj* self, std.bqj* _Right) {
-    return (byte)((byte)(*(long*)self == *(long*)_Right ? 1 : 0) == 0 ? 1 : 0) != 0;
+    return *(long*)self != *(long*)_Right;
   }
   internal static unsafe void ListTidy(std.bql* self) {
     iwv(self);
@@ -515,7 +501,7 @@ internal partial class NativeMethods {
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static unsafe bool ListIteratorEqual(std.bqj* self, std.bqj* _Right) {
-    return (byte)(*(long*)self == *(long*)_Right ? 1 : 0) != 0;
+    return *(long*)self == *(long*)_Right;
   }
   internal static unsafe std.bqm* ListConstIteratorInit(std.bqm* self, std.bqs._Node* _Pnode, std.bqr* _Plist) {
     *(long*)self = (long)_Pnode;
@@ -533,13 +519,9 @@ internal partial class NativeMethods {
   /// </summary>
   internal static unsafe int TranslateOpenMode(std.bqn* self, int _Mode) {
     int num = 0;
-    int num2;
-    if ((_Mode & 1) != 0) {
-      num2 = num;
-    } else {
-      num2 = 4;
+    if ((_Mode & 1) == 0) {
+      num = 4;
     }
-    num = num2;
     if ((_Mode & 2) == 0) {
       num |= 2;
     }
@@ -582,9 +564,6 @@ internal partial class NativeMethods {
   /// throws, because flag is set right after it returns.
   /// </summary>
   internal static unsafe void ConstructEntry(std.bqo* _Alval, log_spool.log_entry* _Pdest, log_spool.log_entry* _Src) {
-    log_spool.log_entry* ptr2;
-    log_spool.log_entry* ptr = _Pdest;
-    ptr2 = _Pdest;
     bool flag = false;
     try {
       if (_Pdest == null) {
@@ -595,7 +574,7 @@ internal partial class NativeMethods {
       }
     } finally {
       if (!flag) {
-        delete(ptr2, ptr);
+        delete(_Pdest, _Pdest);
       }
     }
   }
@@ -606,9 +585,6 @@ internal partial class NativeMethods {
     return gaj(self, _Off, _Right, 0UL, ulong.MaxValue);
   }
   internal static unsafe void AllocatorConstructEntry(std.bqo* self, log_spool.log_entry* _Ptr, log_spool.log_entry* _Val) {
-    log_spool.log_entry* ptr2;
-    log_spool.log_entry* ptr = _Ptr;
-    ptr2 = _Ptr;
     bool flag = false;
     try {
       if (_Ptr == null) {
@@ -619,7 +595,7 @@ internal partial class NativeMethods {
       }
     } finally {
       if (!flag) {
-        delete(ptr2, ptr);
+        delete(_Ptr, _Ptr);
       }
     }
   }
@@ -630,9 +606,6 @@ internal partial class NativeMethods {
     return _Arg;
   }
   internal static unsafe void PlaceEntry(log_spool.log_entry* _Ptr, log_spool.log_entry* _Val) {
-    log_spool.log_entry* ptr2;
-    log_spool.log_entry* ptr = _Ptr;
-    ptr2 = _Ptr;
     bool flag = false;
     try {
       if (_Ptr == null) {
@@ -643,12 +616,11 @@ internal partial class NativeMethods {
       }
     } finally {
       if (!flag) {
-        delete(ptr2, ptr);
+        delete(_Ptr, _Ptr);
       }
     }
   }
   internal static unsafe void ConstructEntryCopy(std.bqo* _Alval, log_spool.log_entry* _Pdest, log_spool.log_entry* _Src) {
-    log_spool.log_entry* ptr = _Pdest;
     bool flag = false;
     try {
       if (_Pdest == null) {
@@ -659,12 +631,11 @@ internal partial class NativeMethods {
       }
     } finally {
       if (!flag) {
-        delete(ptr, _Pdest);
+        delete(_Pdest, _Pdest);
       }
     }
   }
   internal static unsafe void AllocatorPlaceEntry(std.bqo* self, log_spool.log_entry* _Ptr, log_spool.log_entry* _Val) {
-    log_spool.log_entry* ptr = _Ptr;
     bool flag = false;
     try {
       if (_Ptr == null) {
@@ -675,7 +646,7 @@ internal partial class NativeMethods {
       }
     } finally {
       if (!flag) {
-        delete(ptr, _Ptr);
+        delete(_Ptr, _Ptr);
       }
     }
   }
@@ -691,25 +662,25 @@ internal partial class NativeMethods {
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static bool IsInDllMain() {
-    return (byte)(!(__native_dllmain_reason == uint.MaxValue) ? 1 : 0) != 0;
+    return __native_dllmain_reason != uint.MaxValue;
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static bool IsInProcessAttach() {
-    return (byte)(__native_dllmain_reason == 1U ? 1 : 0) != 0;
+    return __native_dllmain_reason == 1U;
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static bool IsInProcessDetach() {
-    return (byte)(__native_dllmain_reason == 0U ? 1 : 0) != 0;
+    return __native_dllmain_reason == 0U;
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static bool IsInVcclrit() {
-    return (byte)(!(__native_vcclrit_reason == uint.MaxValue) ? 1 : 0) != 0;
+    return __native_vcclrit_reason != uint.MaxValue;
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static bool IsSafeForManagedCode() {
     // Managed code may run outside DllMain, under vcclrit, or during a DllMain call whose reason
     // is neither attach (1) nor detach (0).
-    return !IsInDllMain() || IsInVcclrit() || ((byte)(IsInProcessAttach() ? 1 : 0) == 0 && (byte)(IsInProcessDetach() ? 1 : 0) == 0);
+    return !IsInDllMain() || IsInVcclrit() || (!IsInProcessAttach() && !IsInProcessDetach());
   }
   internal static void ThrowNestedModuleLoadException(System.Exception innerException, System.Exception nestedException) {
     throw new d.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
@@ -731,7 +702,7 @@ internal partial class NativeMethods {
   [System.Security.SecuritySafeCritical]
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static bool IsInitializationNeeded() {
-    return (byte)(((iyt() && !fod) || (iyu() && !fog && (byte)(__native_startup_state == __enative_startup_state.__uninitialized ? 1 : 0) != 0)) ? 1 : 0) != 0;
+    return (iyt() && !fod) || (iyu() && !fog && __native_startup_state == __enative_startup_state.__uninitialized);
   }
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static bool IsInitialized() {
@@ -904,7 +875,7 @@ internal partial class NativeMethods {
   [System.Diagnostics.DebuggerStepThrough]
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static bool IsLockInitialized() {
-    return (byte)(!(jac() == null) ? 1 : 0) != 0;
+    return jac() != null;
   }
   /// <summary>
   /// The first reference creates the lock object and restarts the count at 0. Each call then adds
