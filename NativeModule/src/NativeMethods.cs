@@ -767,7 +767,7 @@ internal partial class NativeMethods {
     if (fob != 0) {
       int num = System.Threading.Interlocked.Exchange(ref fnz, 1);
       if (num == 0) {
-        bool flag = System.Threading.Interlocked.Decrement(ref foh) == 0;
+        bool flag = System.Threading.Interlocked.Decrement(ref domainReferenceCount) == 0;
         InvokeAppExitCallback();
         if (flag) {
           izo();
@@ -780,7 +780,7 @@ internal partial class NativeMethods {
   [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
   internal static unsafe void CleanupOnLoadFailure(d.LanguageSupport* self, System.Exception innerException) {
     try {
-      bool flag = System.Threading.Interlocked.Decrement(ref foh) == 0;
+      bool flag = System.Threading.Interlocked.Decrement(ref domainReferenceCount) == 0;
       InvokeAppExitCallback();
       if (flag) {
         izo();
@@ -815,7 +815,7 @@ internal partial class NativeMethods {
       System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
       try {
       } finally {
-        System.Threading.Interlocked.Increment(ref foh);
+        System.Threading.Interlocked.Increment(ref domainReferenceCount);
         flag = true;
       }
       izl(self);
@@ -858,24 +858,24 @@ internal partial class NativeMethods {
   internal static unsafe System.ValueType GetLockHandle() {
     // Returns null when no handle is stored. Otherwise the stored value is turned back into a
     // GCHandle.
-    if (fqu != null) {
-      return (System.ValueType)System.Runtime.InteropServices.GCHandle.FromIntPtr(new System.IntPtr(fqu));
+    if (lockHandle != null) {
+      return (System.ValueType)System.Runtime.InteropServices.GCHandle.FromIntPtr(new System.IntPtr(lockHandle));
     }
     return null;
   }
   [System.Diagnostics.DebuggerStepThrough]
   [System.Security.SecurityCritical]
   internal static unsafe void SetLockObject(object value) {
-    // The stored handle is cleared before jab so the old value is not left in place while the new
+    // The stored handle is cleared before StoreLockObject so the old value is not left in place while the new
     // object is stored.
-    fqu = null;
-    jab(value);
+    lockHandle = null;
+    StoreLockObject(value);
   }
   [System.Security.SecuritySafeCritical]
   [System.Diagnostics.DebuggerStepThrough]
   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   internal static bool IsLockInitialized() {
-    return jac() != null;
+    return GetLockObject() != null;
   }
   /// <summary>
   /// The first reference creates the lock object and restarts the count at 0. Each call then adds
@@ -886,29 +886,29 @@ internal partial class NativeMethods {
   internal static void AddLockReference() {
     if (!IsLockInitialized()) {
       SetLockObject(new object());
-      fqt = 0;
+      lockReferenceCount = 0;
     }
-    fqt = fqt + 1;
+    lockReferenceCount = lockReferenceCount + 1;
   }
   [System.Diagnostics.DebuggerStepThrough]
   [System.Security.SecurityCritical]
   internal static void ReleaseLockReference() {
-    // When the count reaches zero, jad runs. AddLockReference then creates a new lock object on
+    // When the count reaches zero, DestroyLock runs. AddLockReference then creates a new lock object on
     // its next call.
-    fqt = fqt - 1;
-    if (fqt == 0) {
-      jad();
+    lockReferenceCount = lockReferenceCount - 1;
+    if (lockReferenceCount == 0) {
+      DestroyLock();
     }
   }
   [System.Diagnostics.DebuggerStepThrough]
   [System.Security.SecurityCritical]
   internal static void EnterLock() {
-    System.Threading.Monitor.Enter(jac());
+    System.Threading.Monitor.Enter(GetLockObject());
   }
   [System.Diagnostics.DebuggerStepThrough]
   [System.Security.SecurityCritical]
   internal static void ExitLock() {
-    System.Threading.Monitor.Exit(jac());
+    System.Threading.Monitor.Exit(GetLockObject());
   }
   [System.Diagnostics.DebuggerStepThrough]
   [System.Security.SecurityCritical]
