@@ -866,8 +866,8 @@ internal partial class NativeMethods {
   [System.Diagnostics.DebuggerStepThrough]
   [System.Security.SecurityCritical]
   internal static unsafe void SetLockObject(object value) {
-    // The stored handle is cleared before StoreLockObject so the old value is not left in place while the new
-    // object is stored.
+    // The stored handle is cleared before StoreLockObject so the old value is not left in place
+    // while the new object is stored.
     lockHandle = null;
     StoreLockObject(value);
   }
@@ -893,8 +893,8 @@ internal partial class NativeMethods {
   [System.Diagnostics.DebuggerStepThrough]
   [System.Security.SecurityCritical]
   internal static void ReleaseLockReference() {
-    // When the count reaches zero, DestroyLock runs. AddLockReference then creates a new lock object on
-    // its next call.
+    // When the count reaches zero, DestroyLock runs. AddLockReference then creates a new lock
+    // object on its next call.
     lockReferenceCount = lockReferenceCount - 1;
     if (lockReferenceCount == 0) {
       DestroyLock();
