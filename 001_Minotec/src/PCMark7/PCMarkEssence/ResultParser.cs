@@ -336,10 +336,9 @@ namespace Minotec.PCMark7.PCMarkEssence
                         {
                             currentResultString += " (";
                             bool first = true;
-                            foreach (var iter in workloadIterations)
+                            foreach (double iteration in workloadIterations)
                             {
-                                double iterInDouble = iter;
-                                currentResultString += (first ? "" : ", ") + FormatWorkloadResult(workload, iterInDouble, null);
+                                currentResultString += (first ? "" : ", ") + FormatWorkloadResult(workload, iteration, null);
                                 first = false;
                             }
                             currentResultString += ")";

@@ -260,13 +260,11 @@ namespace Minotec.PCMark7.PCMarkEssence
             // The full product is formed before the root is taken, so many large or small values
             // can overflow to infinity or underflow to 0. For example, {4, 9} gives sqrt(36) = 6,
             // which is then multiplied by coeff.
-            double mean = (double)1;
+            double mean = 1;
             double sum = 0;
 
-            foreach (double obj in list)
+            foreach (double value in list)
             {
-                double value = obj;
-
                 // A negative value can make the product negative, and Math.Pow of a negative base
                 // with a fractional exponent returns NaN.
                 mean *= value;
@@ -287,9 +285,8 @@ namespace Minotec.PCMark7.PCMarkEssence
         {
             double sum = 0;
 
-            foreach (double obj in list)
+            foreach (double value in list)
             {
-                double value = obj;
                 sum += value;
             }
 
@@ -303,10 +300,8 @@ namespace Minotec.PCMark7.PCMarkEssence
             double mean = 0;
             double sum = 0;
 
-            foreach (double obj in list)
+            foreach (double value in list)
             {
-                double value = obj;
-
                 mean += value;
                 sum = sum + 1;
             }

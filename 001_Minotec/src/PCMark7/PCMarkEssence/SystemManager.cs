@@ -13,11 +13,11 @@ namespace Minotec.PCMark7.PCMarkEssence
     {
         public EventWaitHandle IdleEvent = new EventWaitHandle(true, EventResetMode.ManualReset);
         public EventWaitHandle WorkExtraEvent = new EventWaitHandle(false, EventResetMode.ManualReset);
+        public EventWaitHandle ResultEvent = new EventWaitHandle(false, EventResetMode.AutoReset);
+
         /// <summary>
         /// ResponseEvent is auto-reset, so each stdout line releases exactly one waiting command.
         /// </summary>
-        public EventWaitHandle ResultEvent = new EventWaitHandle(false, EventResetMode.AutoReset);
-
         private EventWaitHandle ResponseEvent = new EventWaitHandle(false, EventResetMode.AutoReset);
 
         private bool m_ProcessSpawned = false;

@@ -57,7 +57,7 @@ namespace Minotec.PCMark7.PCMarkEssence
             {
                 // The mark is a running set number with a 1-based repeat index. For example,
                 // repeat 2, 5 total sets and set index 3 give (2 - 1) * 5 + 3 = 8.
-                m_SystemInfo.MonitoringMark((long)((args.m_RepeatIndex - 1) * args.m_TotalSets + args.m_SetIndex));
+                m_SystemInfo.MonitoringMark((args.m_RepeatIndex - 1) * args.m_TotalSets + args.m_SetIndex);
                 m_SystemInfo.PauseMonitoring(false);
             }
 

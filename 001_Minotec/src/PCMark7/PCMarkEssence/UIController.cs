@@ -316,7 +316,7 @@ namespace Minotec.PCMark7.PCMarkEssence
         {
             // A unique file name is derived from the given one using the result extension, so an
             // existing file is not overwritten.
-            filename = PathManager.UniquifyFileName(filename, "pcmark-7-result");
+            filename = PathManager.UniquifyFileName(filename, PathManager.ResultExtension);
             SaveResult(filename);
             return filename;
         }
@@ -383,15 +383,15 @@ namespace Minotec.PCMark7.PCMarkEssence
                     string[] files = Directory.GetFiles(path, fileName);
                     IResultPackage result = BenchmarkUtilityFactory.CreateResultPackage();
 
-                    foreach (var file2 in files)
+                    foreach (var matchingFile in files)
                     {
-                        result.Load(file2);
+                        result.Load(matchingFile);
 
                         var resultXml = XElement.Parse(result.Result);
                         resultPackages.Add(resultXml);
                         // The source path is keyed by the parsed element itself, so each loaded
                         // result maps to the file it came from.
-                        fileSources[resultXml] = file2;
+                        fileSources[resultXml] = matchingFile;
                     }
                 }
 
@@ -479,9 +479,9 @@ namespace Minotec.PCMark7.PCMarkEssence
                 // without a directory is looked up in the default save folder.
                 string[] files = Directory.GetFiles(path, fileName);
                 IResultPackage result = BenchmarkUtilityFactory.CreateResultPackage();
-                foreach (var file2 in files)
+                foreach (var matchingFile in files)
                 {
-                    m_ResultPackage.Post(file2);
+                    m_ResultPackage.Post(matchingFile);
 
                     // Post with a file name is polled every 100 ms until it finishes, which blocks
                     // the calling thread for the whole upload.
