@@ -290,77 +290,77 @@ namespace BenchmarkClient
             }
         }
 
-        private string ate()
+        private string GetXMLFMSI()
         {
             string xml;
             this.systemInfo2.getXML(out xml);
             return xml;
         }
 
-        private string fq(string style)
+        private string GetStyledXMLFMSI(string style)
         {
             string xml;
             this.systemInfo2.getXMLStyled(out xml, style);
             return xml;
         }
 
-        private byte[] fq()
+        private byte[] GetUTF8XMLFMSI()
         {
             byte[] xml;
             this.systemInfo3.getUTF8XML(out xml);
             return xml;
         }
 
-        private string atg()
+        private string GetGuidFMSI()
         {
             string guid;
             this.systemInfo3.getGuid(out guid);
             return guid;
         }
 
-        private string ati()
+        private string GetCPUNameFMSI()
         {
             string name;
             this.systemInfoQuery.getCPUName(out name);
             return name;
         }
 
-        private string fr()
+        private string GetCPUVendorFMSI()
         {
             string vendor;
             this.systemInfoQuery.getCPUVendor(out vendor);
             return vendor;
         }
 
-        private string fs()
+        private string GetGPUNameFMSI()
         {
             string card;
             this.systemInfoQuery.getGPUName(out card);
             return card;
         }
 
-        private string ft()
+        private string GetOperatingSystemFMSI()
         {
             string os;
             this.systemInfoQuery.getOS(out os);
             return os;
         }
 
-        private string fu()
+        private string GetStorageInfoFMSI()
         {
             string xml;
             this.storageQuery.getStorageInfo(out xml);
             return xml;
         }
 
-        private string fv()
+        private string GetXMLVersionFMSI()
         {
             string version;
             this.systemInfoVersion.getXMLVersion(out version);
             return version;
         }
 
-        private string fw()
+        private string GetBinaryVersionFMSI()
         {
             string version;
             this.systemInfoVersion.getBinVersion(out version);

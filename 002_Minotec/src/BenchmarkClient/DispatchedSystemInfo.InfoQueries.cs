@@ -18,7 +18,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.ate);
+				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.GetXMLFMSI);
 				// Dispatcher.Invoke blocks until the collector call finishes on the thread that
 				// owns it.
 				returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
@@ -42,7 +42,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				DispatchedSystemInfo.StringParamCallback d = new DispatchedSystemInfo.StringParamCallback(this.fq);
+				DispatchedSystemInfo.StringParamCallback d = new DispatchedSystemInfo.StringParamCallback(this.GetStyledXMLFMSI);
 				returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d, style);
 				System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment160());
 				if (returnString == null)
@@ -66,7 +66,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				DispatchedSystemInfo.BytesCallback d = new DispatchedSystemInfo.BytesCallback(this.fq);
+				DispatchedSystemInfo.BytesCallback d = new DispatchedSystemInfo.BytesCallback(this.GetUTF8XMLFMSI);
 				returnArray = (byte[])this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 				System.Diagnostics.Trace.Assert(returnArray != null, StringTable.ReadSegment193());
 				if (returnArray == null)
@@ -89,7 +89,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.atg);
+				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.GetGuidFMSI);
 				returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 				System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment191());
 				if (returnString == null)
@@ -109,7 +109,7 @@ namespace BenchmarkClient
 			{
 				throw new Minotec.BenchmarkUtility.SystemInfoException(StringTable.ReadSegment190());
 			}
-			DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.ati);
+			DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.GetCPUNameFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment157());
 			if (returnString == null)
@@ -125,7 +125,7 @@ namespace BenchmarkClient
 			{
 				throw new Minotec.BenchmarkUtility.SystemInfoException(StringTable.ReadSegment190());
 			}
-			DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.fr);
+			DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.GetCPUVendorFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment155());
 			if (returnString == null)
@@ -141,7 +141,7 @@ namespace BenchmarkClient
 			{
 				throw new Minotec.BenchmarkUtility.SystemInfoException(StringTable.ReadSegment190());
 			}
-			DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.fs);
+			DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.GetGPUNameFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment153());
 			if (returnString == null)
@@ -157,7 +157,7 @@ namespace BenchmarkClient
 			{
 				throw new Minotec.BenchmarkUtility.SystemInfoException(StringTable.ReadSegment190());
 			}
-			DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.ft);
+			DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.GetOperatingSystemFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment151());
 			if (returnString == null)
@@ -179,7 +179,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.fu);
+				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.GetStorageInfoFMSI);
 				returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 				System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment148());
 				if (returnString == null)
@@ -202,7 +202,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.fv);
+				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.GetXMLVersionFMSI);
 				returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 				System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment143());
 				if (returnString == null)
@@ -222,7 +222,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.fw);
+				DispatchedSystemInfo.StringCallback d = new DispatchedSystemInfo.StringCallback(this.GetBinaryVersionFMSI);
 				returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 				System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment140());
 				if (returnString == null)
