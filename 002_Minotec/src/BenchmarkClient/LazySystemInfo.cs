@@ -17,7 +17,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.ats);
+				LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.GetXMLFMSI);
 				returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 				System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment162());
 				if (returnString == null)
@@ -37,7 +37,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				LazySystemInfo.StringParamCallback d = new LazySystemInfo.StringParamCallback(this.hb);
+				LazySystemInfo.StringParamCallback d = new LazySystemInfo.StringParamCallback(this.GetStyledXMLFMSI);
 				returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d, style);
 				System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment160());
 				if (returnString == null)
@@ -57,7 +57,7 @@ namespace BenchmarkClient
 			{
 				this.Init();
 			}
-			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.atv);
+			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.GetCPUNameFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment157());
 			if (returnString == null)
@@ -73,7 +73,7 @@ namespace BenchmarkClient
 			{
 				this.Init();
 			}
-			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.hc);
+			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.GetCPUVendorFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment155());
 			if (returnString == null)
@@ -89,7 +89,7 @@ namespace BenchmarkClient
 			{
 				this.Init();
 			}
-			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.hd);
+			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.GetGPUNameFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment153());
 			if (returnString == null)
@@ -105,7 +105,7 @@ namespace BenchmarkClient
 			{
 				this.Init();
 			}
-			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.he);
+			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.GetOperatingSystemFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment151());
 			if (returnString == null)
@@ -127,7 +127,7 @@ namespace BenchmarkClient
 			}
 			else
 			{
-				LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.hf);
+				LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.GetStorageInfoFMSI);
 				returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 				System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment148());
 				if (returnString == null)
@@ -144,7 +144,7 @@ namespace BenchmarkClient
 			{
 				this.Init();
 			}
-			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.hg);
+			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.GetXMLVersionFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment143());
 			if (returnString == null)
@@ -160,7 +160,7 @@ namespace BenchmarkClient
 			{
 				this.Init();
 			}
-			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.hh);
+			LazySystemInfo.StringCallback d = new LazySystemInfo.StringCallback(this.GetBinaryVersionFMSI);
 			string returnString = (string)this.dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, d);
 			System.Diagnostics.Trace.Assert(returnString != null, StringTable.ReadSegment140());
 			if (returnString == null)

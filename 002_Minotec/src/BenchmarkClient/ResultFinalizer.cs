@@ -9,8 +9,8 @@ namespace BenchmarkClient {
             IApplicationInfoBuilder appInfoBuilder = BenchmarkUtilityFactory.CreateApplicationInfoBuilder();
             appInfoBuilder.SetBenchmarkXml(calc.GetBenchmarkXml());
 
-            // rh must act on the builder before its XML is read into the package below.
-            rh(controller, planner, appInfoBuilder);
+            // FillApplicationInfo must act on the builder before its XML is read into the package below.
+            FillApplicationInfo(controller, planner, appInfoBuilder);
 
             // Clearing first means data left from an earlier run cannot mix into this one.
             resultPackage.Clear();

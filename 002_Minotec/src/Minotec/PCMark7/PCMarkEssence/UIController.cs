@@ -17,9 +17,9 @@ namespace Minotec.PCMark7.PCMarkEssence
     public class UIController
     {
         /// <summary>
-        /// Width of the column where the test or group titles in the console output are written.
+        /// How many earlier benchmark logs are kept.
         /// </summary>
-        private const int titleColumnWidth = 10;
+        private const int logCountToKeep = 10;
 
         #region Properties
         /// <summary>
@@ -48,12 +48,12 @@ namespace Minotec.PCMark7.PCMarkEssence
         /// <summary>
         /// An instance of ApplicationInfoBuilder
         /// </summary>
-        private IApplicationInfoBuilder mo_ApplicationInfo;
+        private IApplicationInfoBuilder m_ApplicationInfo;
 
         BenchmarkPlanner m_BenchmarkPlanner;
         LicenseManager m_LicenseManager;
         IOnlineMessenger m_OnlineMessenger;
-        SystemMonitor mo_Interrogator;
+        SystemMonitor m_SystemMonitor;
         IBenchmarkLog m_BenchmarkLog;
 
         bool m_HasRunErred;
@@ -124,7 +124,7 @@ namespace Minotec.PCMark7.PCMarkEssence
 
             m_ResultExporter = BenchmarkUtilityFactory.CreateResultExporter();
 
-            mo_ApplicationInfo = BenchmarkUtilityFactory.CreateApplicationInfoBuilder();
+            m_ApplicationInfo = BenchmarkUtilityFactory.CreateApplicationInfoBuilder();
 
             m_ScoreCalculator = new ScoreCalculator();
 
@@ -132,7 +132,7 @@ namespace Minotec.PCMark7.PCMarkEssence
             // property also applies to license calls.
             m_LicenseManager = new LicenseManager(m_OnlineMessenger, m_SystemInfo.GetBinaryVersion());           
 
-            mo_Interrogator = new SystemMonitor(m_BenchmarkRun, m_SystemInfo);
+            m_SystemMonitor = new SystemMonitor(m_BenchmarkRun, m_SystemInfo);
 
             m_BenchmarkLog = BenchmarkUtilityFactory.CreateBenchmarkLog();
         }
@@ -247,14 +247,14 @@ namespace Minotec.PCMark7.PCMarkEssence
         public void BeginBenchmark()
         {
             // Monitoring runs only when both system info and monitoring are enabled in options.
-            mo_Interrogator.IsEnabled = Options.SystemInfo && Options.SystemInfoMonitoring;
-            mo_Interrogator.Interval = Options.SystemInfoMonitoringInterval;
+            m_SystemMonitor.IsEnabled = Options.SystemInfo && Options.SystemInfoMonitoring;
+            m_SystemMonitor.Interval = Options.SystemInfoMonitoringInterval;
 
             // With file logging off, any log still open is ended, so a later run never appends to
             // a log from an earlier one.
             if (Options.FileLog)
             {
-                m_BenchmarkLog.BeginBenchmark(PathHelper.BaseLogPath(), DateTime.Now.ToString(StringTable.DecodeAt11926Len30()), StringTable.DecodeAt33806Len52(), Options.BufferedFileLog, titleColumnWidth, new BenchmarkRunEventTranslator(Options.VerboseLog));
+                m_BenchmarkLog.BeginBenchmark(PathHelper.BaseLogPath(), DateTime.Now.ToString(StringTable.DecodeAt11926Len30()), StringTable.DecodeAt33806Len52(), Options.BufferedFileLog, logCountToKeep, new BenchmarkRunEventTranslator(Options.VerboseLog));
             }
             else
             {
@@ -420,11 +420,11 @@ namespace Minotec.PCMark7.PCMarkEssence
         {
             // Throws if the package holds no valid result XML; unlike ExportFiles the exception
             // reaches the caller.
-            XElement resultTags = XElement.Parse(m_ResultPackage.Result);
+            XElement resultXml = XElement.Parse(m_ResultPackage.Result);
 
-            resultTags = m_ResultExporter.Export(resultTags, details);
+            resultXml = m_ResultExporter.Export(resultXml, details);
 
-            WriteFile(resultTags, outputFileName);
+            WriteFile(resultXml, outputFileName);
         }
 
         /// <summary>
@@ -491,11 +491,11 @@ namespace Minotec.PCMark7.PCMarkEssence
                         // One package object is reused; each Load replaces the previous file's
                         // data before it is parsed.
                         tempResultPackage.Load(filename);
-                        XElement resultTags = XElement.Parse(tempResultPackage.Result);
-                        results.Add(resultTags);
+                        XElement resultXml = XElement.Parse(tempResultPackage.Result);
+                        results.Add(resultXml);
                         // Labels are keyed by element reference, so two files with the same
                         // contents still get separate labels.
-                        labels[resultTags] = filename;
+                        labels[resultXml] = filename;
                     }
                 }
 
@@ -509,9 +509,9 @@ namespace Minotec.PCMark7.PCMarkEssence
                 }
                 exportFile = PathHelper.EnsureExtension(exportFile, StringTable.DecodeAt374Len6());
 
-                XElement resultMultiTags = m_ResultExporter.Export(results, labels, details);
+                XElement resultsXml = m_ResultExporter.Export(results, labels, details);
 
-                WriteFile(resultMultiTags, exportFile);
+                WriteFile(resultsXml, exportFile);
                 return true;
             }
             catch (Exception)
@@ -553,8 +553,8 @@ namespace Minotec.PCMark7.PCMarkEssence
             // view.
             string fileName = Path.Combine(PathHelper.BaseTempPath(), StringTable.DecodeAt18418Len46());
 
-            XElement resultTags = XElement.Parse(m_ResultPackage.Result);
-            WriteFile(resultTags,fileName);
+            XElement resultXml = XElement.Parse(m_ResultPackage.Result);
+            WriteFile(resultXml,fileName);
 
             OpenFileShellExecute(fileName);
         }
