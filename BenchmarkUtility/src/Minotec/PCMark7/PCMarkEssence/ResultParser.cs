@@ -467,14 +467,14 @@ namespace Minotec.PCMark7.PCMarkEssence
                 // iterate through each drive
                 foreach (XElement drive in storageInfo.Descendants(StringTable.StorageDriveElement()))
                 {
-                    // manufacturer and model
-                    string manufacturer = "";
-                    string model = "";
+                    // drive model and drive letters
+                    string driveModel = "";
+                    string driveLetters = "";
 
                     foreach (XElement item in drive.Elements())
                     {
                         if (!item.HasElements && item.Name == StringTable.StorageProductElement())
-                            manufacturer = item.Value;
+                            driveModel = item.Value;
                     }
 
                     foreach (XElement maps in drive.Elements(StringTable.StoragePartitionMapElement()))
@@ -484,17 +484,17 @@ namespace Minotec.PCMark7.PCMarkEssence
                             foreach (XElement volinfo in part.Elements())
                             {
                                 if (!volinfo.HasElements && volinfo.Name == StringTable.StorageVolumeNameElement())
-                                    model = model + volinfo.Value + StringTable.Item1031();
+                                    driveLetters = driveLetters + volinfo.Value + StringTable.Item1031();
                             }
                         }
                     }
 
-                    string name2 = StringTable.Item1099();
-                    if (model != "")
-                        name2 += StringTable.Item1037() + model.TrimEnd(' ') + StringTable.Item1100();
-                    name2 += manufacturer;
+                    string resultString = StringTable.Item1099();
+                    if (driveLetters != "")
+                        resultString += StringTable.Item1037() + driveLetters.TrimEnd(' ') + StringTable.Item1100();
+                    resultString += driveModel;
 
-                    Lines.Add(name2);
+                    Lines.Add(resultString);
                 }
             }
             catch (Exception)
